@@ -1,5 +1,4 @@
 using SonicBloom.Koreo;
-using SonicBloom.Koreo.Players;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,3 @@
-using Bmob.CQL;
-using Bmob.File;
-using Bmob.Query;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
