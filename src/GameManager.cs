@@ -173,6 +173,7 @@ public class GameManager : MonoBehaviour
         if (gameInit) return;
         // Runs only once per GameManager. Later restarts skip all of this setup.
         gameInit = true;
+        Config.Game.BeginGame = true;
         GetComponent<DebugManager>().enabled = true;
         gameScene.Init();//场景初始化
         player.Init();

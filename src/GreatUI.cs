@@ -44,7 +44,7 @@ public class GreatUI : BaseUI {
         reward = true;
         string _url = string.Empty;
         switch (SDKManager.Instance.tdSDK._channel) {
-            case TDSDK._Channel.Other: _url = "https://play.google.com/store/apps/details?id=com.PELRIDOR.JumpBall"; break;
+            case TDSDK._Channel.GooglePlay: _url = "https://play.google.com/store/apps/details?id=com.PELRIDOR.JumpBall"; break;
             case TDSDK._Channel.TapTap: _url = "https://www.taptap.com/app/135992"; break;
         }
         Application.OpenURL (_url);

@@ -117,14 +117,13 @@ public class HangarUI : BaseUI {
             }
         }
 
-        // At either end ShowItem is called as well. Index shipArr.Length is handled in ShowItem as
-        // the far-right end.
+        // At either end ShowItem is called as well, with the first or the last ship.
         if (scrollbar.value <= 0) {
             ShowItem (0);
         }
 
         else if (scrollbar.value >= 1) {
-            ShowItem (shipArr.Length);
+            ShowItem (shipArr.Length - 1);
         }
     }
 
@@ -203,8 +202,7 @@ public class HangarUI : BaseUI {
         }
         showing = true;
         currIndex = _index;
-        // Index shipArr.Length means the far-right end; it scrolls to position 1, but ShowInfo
-        // then reads stats for that out-of-range index.
+        // Index shipArr.Length means the far-right end; it scrolls to position 1.
         if (_index == shipArr.Length) {
             scrollRect.DOHorizontalNormalizedPos (1, 0.2f).onComplete = () => {
                 showing = false;

@@ -128,10 +128,14 @@ public class TreasureBox : MonoBehaviour
     /// </summary>
     private Coroutine lidMove;
 
+    /// <summary>
+    /// 是否在等待自己请求的激励视频
+    /// </summary>
+    private bool rewardAsked;
+
     private void Start()
     {
-        // Ad events are routed to this object by its name, so each chest needs a unique GameObject
-        // name, or the wrong chest may receive the reward.
+        // Ad events are routed to this object by its name; a chest acts only on the ad it asked for.
         AppLovin.SetUnityAdListener(gameObject.name);
 
         // Only the coin chest carries its own coins; the ad chests show the pooled counts from
@@ -193,13 +197,11 @@ public class TreasureBox : MonoBehaviour
                 }
                 // With a span of 30 and 12.7 s elapsed, (int)time is 12, so 18 is shown.
                 countDown.text = (SDKManager.Instance.lastRewardPlaySpan - (int)time).ToString();
-                // Inside this branch time is below the span, so this check is reached only when
-                // the fractional part pushes the truncated value to the span.
-                if (SDKManager.Instance.lastRewardPlaySpan - (int)time <= 0)
-                {
-                    SetLidMoveState(true);
-
-                }
+            }
+            else if (countDown.gameObject.activeSelf)
+            {
+                // The cooldown is over: the chest reopens and the countdown hides.
+                SetLidMoveState(true);
             }
         }
     }
@@ -225,9 +227,10 @@ public class TreasureBox : MonoBehaviour
     /// <param name="ev"></param>
     private void onAppLovinEventReceived(string ev)
     {
-        // Only a reward approval grants anything; other ad events are ignored.
-        if (ev.Contains("REWARDAPPROVEDINFO"))
+        // Only a reward approval for this chest's own ad grants anything; other ad events are ignored.
+        if (ev.Contains("REWARDAPPROVEDINFO") && rewardAsked)
         {
+            rewardAsked = false;
             if (treasureBoxType == TreasureBoxType.hp)     // hp
             {
                 GameManager.Instance.Hp += 1;
@@ -380,6 +383,7 @@ public class TreasureBox : MonoBehaviour
             }
             else
             {
+                rewardAsked = true;
                 if (treasureBoxType == TreasureBoxType.hp)
                 {
                     SDKManager.Instance.applovinSDK.ShowRewardAds();

@@ -52,8 +52,7 @@ public class WaterWave : MonoBehaviour
 		// The ripple radius grows with time since the wave started. For example, 2 s at speed 0.3
 		// gives 0.6.
 		float timeWaveDis = (Time.time - waveStartTime) * waveSpeed;
-		timeWaveDis = Time.time;
-		_Material.SetFloat("_curWaveDis", waveStartTime);
+		_Material.SetFloat("_curWaveDis", timeWaveDis);
 	}
 
 	/// <summary>
