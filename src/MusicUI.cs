@@ -35,7 +35,7 @@ public class MusicUI : BaseUI
     /// </summary>
     public void SetWidth(float[] _samples)
     {
-        for (int i = 0; i < bars.Length && i < _samples.Length; i++)
+        for (int i = 0; i < bars.Length; i++)
         {
             float width = Mathf.Min(minWidth + _samples[i] * widthRatio, maxWidth);
             (bars[i].transform as RectTransform).SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, width);

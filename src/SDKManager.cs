@@ -30,6 +30,7 @@ public class SDKManager : MonoBehaviour
     private void Awake()
     {
         shareSDK = GetComponent<ShareSDK>();
+        shareSDK.shareHandler = ShareResultHandler;
         // MinValue means the first reward video is treated as long overdue. The interstitial timer
         // starts at launch, so the first one waits its full span.
         lastRewardPlayTime = DateTime.MinValue;

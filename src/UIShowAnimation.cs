@@ -1,0 +1,10 @@
+/// <summary>
+/// 界面显示动画
+/// </summary>
+public enum UIShowAnimation
+{
+    None,
+    LeftMoveToCenter,
+    RightMoveToCenter,
+    Scale
+}

@@ -1,0 +1,145 @@
+// Stand-in for UnityEngine.GameObject (Unity is not here): a named, tagged object holding a Transform
+// and components; activation runs Awake/OnEnable/OnDisable, Find looks through the live scene objects.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        [NonSerialized] internal readonly List<Component> components = new List<Component>();
+        [NonSerialized] internal bool m_Active = true, dormant, isAsset, dontDestroy, destroying;
+
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name)
+        {
+            this.name = name;
+            components.Add(new Transform { go = this });
+            Engine.Register(this);
+        }
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        public GameObject gameObject => this;
+        public Transform transform => (Transform)components[0];
+        public bool activeSelf => m_Active;
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent_)
+                    if (!t.go.m_Active) return false;
+                return true;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (m_Active == value || destroyed) return;
+            bool before = activeInHierarchy;
+            m_Active = value;
+            bool after = activeInHierarchy;
+            if (!before && after) Engine.WakeTree(this);
+            else if (before && !after) Engine.SleepTree(this);
+        }
+
+        public bool CompareTag(string tag) => this.tag == tag;
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type componentType) => Engine.AddComponent(this, componentType);
+
+        public T GetComponent<T>()
+        {
+            foreach (Component c in components) if (c is T t) return t;
+            return default;
+        }
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in components) if (c.GetType().Name == type) return c;
+            return null;
+        }
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            foreach (Component c in components) if (c is T t) list.Add(t);
+            return list.ToArray();
+        }
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default;
+        }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var list = new List<T>();
+            Collect(this, includeInactive, list);
+            return list.ToArray();
+        }
+        static void Collect<T>(GameObject g, bool includeInactive, List<T> list)
+        {
+            if (!includeInactive && !g.activeInHierarchy) return;
+            foreach (Component c in g.components) if (c is T t) list.Add(t);
+            foreach (Transform child in g.transform.children) Collect(child.go, includeInactive, list);
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent_)
+            {
+                if (!t.go.activeInHierarchy) continue;
+                T found = t.go.GetComponent<T>();
+                if (found != null) return found;
+            }
+            return default;
+        }
+
+        public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver, false);
+        public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver, false);
+        public void SendMessage(string methodName, SendMessageOptions options) => Engine.SendMessage(this, methodName, null, false, options, false);
+        public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.SendMessage(this, methodName, value, true, options, false);
+        public void BroadcastMessage(string methodName) => Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver, true);
+        public void BroadcastMessage(string methodName, object parameter) => Engine.SendMessage(this, methodName, parameter, true, SendMessageOptions.RequireReceiver, true);
+        public void BroadcastMessage(string methodName, SendMessageOptions options) => Engine.SendMessage(this, methodName, null, false, options, true);
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => Engine.SendMessage(this, methodName, parameter, true, options, true);
+
+        // Active objects of the loaded scenes only; "a/b" is a path below an object named "a"
+        // ("/a/b": "a" is a root).
+        public static GameObject Find(string name)
+        {
+            string[] parts = name.TrimStart('/').Split('/', 2);
+            foreach (GameObject g in Engine.objects.ToArray())
+            {
+                if (g.destroyed || g.name != parts[0] || !g.activeInHierarchy) continue;
+                if (parts.Length == 1) return g;
+                if (name.StartsWith("/") && g.transform.parent_ != null) continue;
+                Transform t = g.transform.Find(parts[1]);
+                if (t != null && t.go.activeInHierarchy) return t.go;
+            }
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            GameObject[] all = FindGameObjectsWithTag(tag);
+            return all.Length > 0 ? all[0] : null;
+        }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            var list = new List<GameObject>();
+            foreach (GameObject g in Engine.objects.ToArray())
+                if (!g.destroyed && g.tag == tag && g.activeInHierarchy) list.Add(g);
+            return list.ToArray();
+        }
+    }
+
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+}

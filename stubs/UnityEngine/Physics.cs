@@ -1,0 +1,55 @@
+// Stand-in for UnityEngine.Physics, Ray, RaycastHit, Collider, LayerMask (Unity is not here): the game has no
+// 3D colliders, so a 3D raycast never hits anything.
+namespace UnityEngine
+{
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = -5;
+
+        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) => false;
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            hitInfo = default;
+            return false;
+        }
+    }
+
+    public struct Ray
+    {
+        Vector3 dir;
+        public Vector3 origin;
+
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            this.origin = origin;
+            dir = direction.normalized;
+        }
+
+        public Vector3 direction { get => dir; set => dir = value.normalized; }
+        public Vector3 GetPoint(float distance) => origin + dir * distance;
+        public override string ToString() => $"Origin: {origin}, Dir: {dir}";
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider { get; set; }
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Transform transform => collider != null ? collider.transform : null;
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+    }
+
+    public struct LayerMask
+    {
+        public int value;
+        public static implicit operator int(LayerMask mask) => mask.value;
+        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
+    }
+}

@@ -1,0 +1,106 @@
+// Stand-in for UnityEngine.Physics2D (Unity is not here): moves the bodies, then turns overlaps of collider
+// bounds into OnTrigger*2D / OnCollision*2D messages (Enter, Stay, Exit); no collision response.
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    public static class Physics2D
+    {
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+
+        readonly record struct Contact(Collider2D A, Collider2D B, bool Trigger);
+
+        sealed class SameContact : IEqualityComparer<Contact>
+        {
+            public bool Equals(Contact x, Contact y) => ReferenceEquals(x.A, y.A) && ReferenceEquals(x.B, y.B) && x.Trigger == y.Trigger;
+            public int GetHashCode(Contact c) => System.HashCode.Combine(RuntimeHelpers.GetHashCode(c.A), RuntimeHelpers.GetHashCode(c.B), c.Trigger);
+        }
+
+        static readonly SameContact same = new SameContact();
+        static List<Contact> contacts = new List<Contact>();
+        static HashSet<Contact> contactSet = new HashSet<Contact>(same);
+
+        // Called by the engine once a frame, after FixedUpdate.
+        public static bool Simulate(float step)
+        {
+            foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>()) rb.Step(step);
+
+            var cols = new List<Collider2D>();
+            var bodies = new List<Rigidbody2D>();
+            var boxes = new List<Bounds>();
+            foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
+            {
+                if (!c.enabled || !c.gameObject.activeInHierarchy) continue;
+                Rigidbody2D rb = c.attachedRigidbody;
+                if (rb != null && !rb.simulated) continue;
+                cols.Add(c);
+                bodies.Add(rb);
+                boxes.Add(c.bounds);
+            }
+
+            var now = new List<Contact>();
+            for (int i = 0; i < cols.Count; i++)
+            {
+                for (int j = i + 1; j < cols.Count; j++)
+                {
+                    Rigidbody2D a = bodies[i], b = bodies[j];
+                    if (a == null && b == null) continue;
+                    if (a != null && ReferenceEquals(a, b)) continue;
+                    bool trigger = cols[i].isTrigger || cols[j].isTrigger;
+                    // As in Unity, kinematic/static pairs give trigger contacts but no collision contacts.
+                    if (!trigger && !Dynamic(a) && !Dynamic(b)) continue;
+                    Vector3 p = boxes[i].min, q = boxes[i].max, r = boxes[j].min, s = boxes[j].max;
+                    if (p.x > s.x || r.x > q.x || p.y > s.y || r.y > q.y) continue;
+                    bool first = cols[i].GetInstanceID() < cols[j].GetInstanceID();
+                    now.Add(first ? new Contact(cols[i], cols[j], trigger) : new Contact(cols[j], cols[i], trigger));
+                }
+            }
+
+            var nowSet = new HashSet<Contact>(now, same);
+            foreach (Contact c in contacts)
+                if (!nowSet.Contains(c)) Send(c, "Exit");
+            foreach (Contact c in now)
+            {
+                if (!contactSet.Contains(c)) Send(c, "Enter");
+                else if (Awake(c.A) || Awake(c.B)) Send(c, "Stay");
+            }
+            contacts = now;
+            contactSet = nowSet;
+            return true;
+        }
+
+        static bool Dynamic(Rigidbody2D rb) => rb != null && rb.bodyType == RigidbodyType2D.Dynamic;
+
+        // Unity sends no Stay messages when every body of the contact sleeps.
+        static bool Awake(Collider2D c)
+        {
+            Rigidbody2D rb = c.attachedRigidbody;
+            return rb != null && !rb.IsSleeping();
+        }
+
+        static void Send(Contact c, string phase)
+        {
+            Deliver(c.A, c.B, c.Trigger, phase);
+            Deliver(c.B, c.A, c.Trigger, phase);
+        }
+
+        static void Deliver(Collider2D self, Collider2D other, bool trigger, string phase)
+        {
+            if (self == null) return;
+            if (trigger)
+            {
+                self.gameObject.SendMessage("OnTrigger" + phase + "2D", other, SendMessageOptions.DontRequireReceiver);
+                return;
+            }
+            Rigidbody2D rb = other.attachedRigidbody, own = self.attachedRigidbody;
+            Vector2 v = rb != null ? rb.velocity : Vector2.zero, w = own != null ? own.velocity : Vector2.zero;
+            var collision = new Collision2D
+            {
+                collider = other, otherCollider = self, rigidbody = rb, otherRigidbody = own,
+                relativeVelocity = new Vector2(v.x - w.x, v.y - w.y)
+            };
+            self.gameObject.SendMessage("OnCollision" + phase + "2D", collision, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}
