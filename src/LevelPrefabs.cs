@@ -247,7 +247,8 @@ public static class LevelPrefabs
         iconShield.SetActive(type == TreasureBox.TreasureBoxType.shield);
         var iconText = Child(go, "iconText", 0.5f, -1.2f).AddComponent<TextMesh>();
         var countDown = Child(go, "countDown", 0, 0).AddComponent<TextMesh>();
-        countDown.gameObject.SetActive(false);
+        // The ad chests start on their cooldown countdown: TreasureBox.Update opens them once it allows.
+        countDown.gameObject.SetActive(type != TreasureBox.TreasureBoxType.goldCoin);
 
         Scenes.Set(box, "lidArr", lids);
         Scenes.Set(box, "bg", bg);

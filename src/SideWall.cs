@@ -25,8 +25,8 @@ public class SideWall : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D collision)
     {
         if (collision.gameObject.tag != Config.Tag.Player
-            || !GameManager.Instance.player.invincible
-            || !GameManager.Instance.player.DebugModel
+            || GameManager.Instance.player.invincible
+            || GameManager.Instance.player.DebugModel
             || GameManager.Instance.levelManager.isRest)
             return;
 
