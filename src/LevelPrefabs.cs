@@ -24,7 +24,8 @@ public static class LevelPrefabs
         Engine.RegisterPrefab(Config.Prefab.ObstacleParticle, () => new GameObject("ObstacleParticle", typeof(ParticleSystem)));
         Engine.RegisterPrefab(Config.Prefab.LevelGoldCoin, BuildGoldCoin);
         Engine.RegisterPrefab(Config.Path.LevelRest, BuildLevelRest);
-        for (int i = 0; i < 3; i++)
+        // Levels 0 to 15, so the rating prompt at level 15 can be reached.
+        for (int i = 0; i < 16; i++)
         {
             int index = i;
             Engine.RegisterPrefab(Config.Path.Level + index, () => BuildLevel("Level_" + index, index, false));
@@ -159,7 +160,7 @@ public static class LevelPrefabs
         var root = new GameObject(name);
         root.AddComponent<Level>();
         Lines(root);
-        float gap = (boss ? 2f : 2.8f) - 0.2f * index;
+        float gap = (boss ? 2f : 2.8f) - 0.2f * (index % 3);
         float bar = Scenes.HalfWidth - gap / 2;
         for (int k = 0; k < 2; k++)
         {

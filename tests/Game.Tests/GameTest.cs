@@ -52,6 +52,7 @@ public abstract class GameTest : IDisposable
     protected void Relaunch(float seconds = 5)
     {
         Engine.Quit();
+        Config.Game.FirstOpen = false;
         Engine.Reset(dataPath);
         Launch(seconds);
     }
