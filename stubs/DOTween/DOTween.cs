@@ -10,13 +10,13 @@ namespace DG.Tweening
 
     public enum Ease { Linear, InQuad, OutQuad, OutCirc }
 
-    public enum LoopType { Restart, Yoyo }
+    public enum LoopType { Restart }
 
     public enum RotateMode { Fast, FastBeyond360 }
 
     public enum PathType { Linear, CatmullRom }
 
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum PathMode { Full3D, Sidescroller2D }
 
     public static class DOTween
     {

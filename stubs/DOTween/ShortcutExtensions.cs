@@ -18,8 +18,6 @@ namespace DG.Tweening
 
         static Color Lerp(Color a, Color b, float t) => new Color(Lerp(a.r, b.r, t), Lerp(a.g, b.g, t), Lerp(a.b, b.b, t), Lerp(a.a, b.a, t));
 
-        // Transform: position, scale, rotation, path
-
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
             => Make(target, duration, () => { Vector3 s = target.position; return t => target.position = Lerp(s, endValue, t); });
 
@@ -113,8 +111,6 @@ namespace DG.Tweening
             return (p1 * 2f + (p2 - p0) * t + (p0 * 2f - p1 * 5f + p2 * 4f - p3) * t2 + (p1 * 3f - p0 - p2 * 3f + p3) * t3) * 0.5f;
         }
 
-        // Colour and alpha
-
         public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration)
             => Make(target, duration, () => { Color s = target.color; return t => target.color = Lerp(s, endValue, t); });
 
@@ -138,8 +134,6 @@ namespace DG.Tweening
                 float s = target.color.a;
                 return t => { Color c = target.color; c.a = Lerp(s, endValue, t); target.color = c; };
             });
-
-        // UI values
 
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
         {

@@ -1,7 +1,6 @@
 // Stand-in for the DOTween plugin (DG.Tweening): Tween/Tweener, their settings (SetEase, SetDelay,
-// SetLoops, SetAutoKill), Kill, and the onComplete/onKill callbacks.
+// SetLoops, SetAutoKill) and the onComplete/onKill callbacks.
 using System;
-using UnityEngine;
 
 namespace DG.Tweening
 {
@@ -15,9 +14,8 @@ namespace DG.Tweening
         internal float delay;
         internal Ease ease = Ease.OutQuad;
         internal int loops = 1;
-        internal LoopType loopType = LoopType.Restart;
         internal bool autoKill = true;
-        internal bool started, complete, killed;
+        internal bool started, killed;
         internal float delayElapsed, elapsed;
         internal int completedLoops;
 
@@ -50,9 +48,7 @@ namespace DG.Tweening
                 Complete();
                 return;
             }
-            float t = elapsed / duration;
-            if (loopType == LoopType.Yoyo && completedLoops % 2 == 1) t = 1 - t;
-            apply(DOTween.Evaluate(ease, t));
+            apply(DOTween.Evaluate(ease, elapsed / duration));
         }
 
         void Complete()
@@ -62,22 +58,15 @@ namespace DG.Tweening
                 started = true;
                 apply = startup();
             }
-            int lastLoop = loops < 0 ? completedLoops : Math.Max(loops, 1) - 1;
-            apply(loopType == LoopType.Yoyo && lastLoop % 2 == 1 ? 0f : 1f);
-            complete = true;
+            apply(1f);
             DOTween.Remove(this);
             onComplete?.Invoke();
-            if (autoKill) Kill(false);
+            if (autoKill) Kill();
         }
 
-        internal void Kill(bool completeFirst)
+        void Kill()
         {
             if (killed) return;
-            if (completeFirst && !complete)
-            {
-                Complete();
-                if (killed) return;
-            }
             killed = true;
             DOTween.Remove(this);
             onKill?.Invoke();
@@ -111,7 +100,6 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         {
             t.loops = loops == 0 ? 1 : loops;
-            t.loopType = loopType;
             return t;
         }
 
@@ -120,11 +108,5 @@ namespace DG.Tweening
             t.autoKill = autoKillOnCompletion;
             return t;
         }
-    }
-
-    public static class TweenExtensions
-    {
-        // Kills the tween (complete = true first jumps it to its end and calls onComplete); onKill runs.
-        public static void Kill(this Tween t, bool complete = false) => t.Kill(complete);
     }
 }

@@ -49,11 +49,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
             return target;
         }
 
-        public void RemoveCameraTarget(Transform targetTransform)
-        {
-            CameraTargets.RemoveAll(t => t.TargetTransform == targetTransform);
-        }
-
         void LateUpdate()
         {
             Vector3 pos = transform.position - appliedShake;

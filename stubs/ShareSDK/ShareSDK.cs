@@ -8,26 +8,22 @@ namespace cn.sharesdk.unity3d
 {
     public delegate void EventHandler(int reqID, ResponseState state, PlatformType type, Hashtable data);
 
-    public enum ResponseState { Begin = 0, Success = 1, Fail = 2, Cancel = 3 }
+    public enum ResponseState { Success = 1, Fail = 2, Cancel = 3 }
 
-    public enum PlatformType { Unknown = 0, SinaWeibo = 1, Facebook = 10, Twitter = 11, WeChat = 22, WeChatMoments = 23, QQ = 24 }
+    public enum PlatformType { Unknown = 0 }
 
     public class ContentType
     {
-        public const int Auto = 0;
-        public const int Text = 1;
         public const int Image = 2;
-        public const int Webpage = 4;
     }
 
     public class ShareContent
     {
         internal string imagePath;
-        internal int shareType;
 
         public void SetImagePath(string imagePath) => this.imagePath = imagePath;
 
-        public void SetShareType(int shareType) => this.shareType = shareType;
+        public void SetShareType(int shareType) { }
     }
 
     public class ShareSDK : MonoBehaviour

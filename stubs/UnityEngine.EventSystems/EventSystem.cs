@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.EventSystems.EventSystem (Unity is not here): UI input on the screen.
 // On a mouse button 0 down it finds the topmost active raycast-target Graphic under
-// Input.mousePosition and sends pointer down and click to the first handler on it or its parents
+// Input.mousePosition and sends a click to the first handler on it or its parents
 // (Button presses, Toggle flips).
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -17,11 +17,6 @@ namespace UnityEngine.EventSystems
             {
                 systems.RemoveAll(s => s == null);
                 return systems.Count > 0 ? systems[0] : null;
-            }
-            set
-            {
-                systems.Remove(value);
-                systems.Insert(0, value);
             }
         }
 
@@ -40,14 +35,12 @@ namespace UnityEngine.EventSystems
         {
             Graphic g = PointerHit();
             if (g == null) return;
-            var data = new PointerEventData(this) { position = Input.mousePosition, pressPosition = Input.mousePosition, clickCount = 1 };
-            data.pointerPress = Execute<IPointerDownHandler>(g.gameObject, h => h.OnPointerDown(data));
-            data.pointerPress = Execute<IPointerClickHandler>(g.gameObject, h => h.OnPointerClick(data)) ?? data.pointerPress;
+            var data = new PointerEventData(this);
+            Execute<IPointerClickHandler>(g.gameObject, h => h.OnPointerClick(data));
         }
 
         // Whether this frame's pointer (a mouse button 0 down / touch) is over a raycast-target Graphic.
         public bool IsPointerOverGameObject() => PointerHit() != null;
-        public bool IsPointerOverGameObject(int pointerId) => PointerHit() != null;
 
         // The hit of this frame's pointer, worked out once a frame.
         Graphic PointerHit()
@@ -107,7 +100,7 @@ namespace UnityEngine.EventSystems
         }
 
         // Sends to the handlers on the first object, from go up its parents, that has an active one.
-        static GameObject Execute<T>(GameObject go, System.Action<T> send) where T : class, IEventSystemHandler
+        static void Execute<T>(GameObject go, System.Action<T> send) where T : class, IEventSystemHandler
         {
             for (Transform t = go.transform; t != null; t = t.parent)
             {
@@ -120,9 +113,8 @@ namespace UnityEngine.EventSystems
                         send(h);
                     }
                 }
-                if (found) return t.gameObject;
+                if (found) return;
             }
-            return null;
         }
     }
 }

@@ -8,44 +8,24 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     // One editor-wired call: a method by name on a target object, with an optional fixed argument.
     [Serializable]
     public class PersistentCall
     {
-        public enum Mode { Default, Void, Int, Float, String, Bool, Object }
+        public enum Mode { Default, Int }
 
         public Object target;
         public string methodName;
         public Mode mode;
         public int intArgument;
-        public float floatArgument;
-        public string stringArgument;
-        public bool boolArgument;
-        public Object objectArgument;
-
-        object Argument => mode switch
-        {
-            Mode.Int => intArgument,
-            Mode.Float => floatArgument,
-            Mode.String => stringArgument,
-            Mode.Bool => boolArgument,
-            Mode.Object => objectArgument,
-            _ => null
-        };
 
         // eventArgs are the arguments of the event (none for UnityEvent, one for UnityEvent<T>).
         // Default mode takes the event's arguments when the method has them, else no argument.
         public void Invoke(object[] eventArgs)
         {
             if (target == null || string.IsNullOrEmpty(methodName)) return;
-            object[] args = mode switch
-            {
-                Mode.Void => Array.Empty<object>(),
-                Mode.Default => eventArgs,
-                _ => new[] { Argument }
-            };
+            object[] args = mode == Mode.Int ? new object[] { intArgument } : eventArgs;
             MethodInfo m = Find(args) ?? (mode == Mode.Default ? Find(args = Array.Empty<object>()) : null);
             if (m == null) throw new MissingMethodException(target.GetType().Name, methodName);
             m.Invoke(target, args);
@@ -83,24 +63,12 @@ namespace UnityEngine.Events
         public void AddPersistentListener(Object target, string methodName) => Add(target, methodName, PersistentCall.Mode.Default);
         public void AddPersistentListener(Object target, string methodName, int argument) =>
             Add(target, methodName, PersistentCall.Mode.Int).intArgument = argument;
-        public void AddPersistentListener(Object target, string methodName, float argument) =>
-            Add(target, methodName, PersistentCall.Mode.Float).floatArgument = argument;
-        public void AddPersistentListener(Object target, string methodName, string argument) =>
-            Add(target, methodName, PersistentCall.Mode.String).stringArgument = argument;
-        public void AddPersistentListener(Object target, string methodName, bool argument) =>
-            Add(target, methodName, PersistentCall.Mode.Bool).boolArgument = argument;
-        public void AddPersistentListener(Object target, string methodName, Object argument) =>
-            Add(target, methodName, PersistentCall.Mode.Object).objectArgument = argument;
 
         PersistentCall Add(Object target, string methodName, PersistentCall.Mode mode)
         {
             (m_PersistentCalls ??= new List<PersistentCall>()).Add(new PersistentCall { target = target, methodName = methodName, mode = mode });
             return m_PersistentCalls[m_PersistentCalls.Count - 1];
         }
-
-        public int GetPersistentEventCount() => m_PersistentCalls?.Count ?? 0;
-        public Object GetPersistentTarget(int index) => m_PersistentCalls[index].target;
-        public string GetPersistentMethodName(int index) => m_PersistentCalls[index].methodName;
 
         public void RemoveAllListeners() => Calls.Clear();
 

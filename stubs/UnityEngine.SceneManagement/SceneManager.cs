@@ -3,22 +3,16 @@
 // LoadSceneAsync reports 0.9 from the next frame and loads once allowSceneActivation is true.
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
     public struct Scene
     {
         internal string m_Name;
         public string name => m_Name;
-        public bool isLoaded => true;
-        public bool IsValid() => m_Name != null;
     }
 
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Engine.RequestLoad(sceneName);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.RequestLoad(sceneName);
         public static AsyncOperation LoadSceneAsync(string sceneName) => Engine.RequestLoadAsync(sceneName);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Engine.RequestLoadAsync(sceneName);
         public static Scene GetActiveScene() => new Scene { m_Name = Engine.activeScene };
     }
 }

@@ -7,7 +7,7 @@ namespace UnityEngine.UI
     {
         bool m_Interactable = true;
         Graphic m_TargetGraphic;
-        ColorBlock m_Colors = ColorBlock.defaultColorBlock;
+        ColorBlock m_Colors;
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
         public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }

@@ -7,8 +7,6 @@ namespace UnityEngine.UI
     {
         string m_Text = string.Empty;
 
-        public int fontSize = 14;
-
         public virtual string text
         {
             get => m_Text;

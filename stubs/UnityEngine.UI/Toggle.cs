@@ -14,20 +14,18 @@ namespace UnityEngine.UI
         public Graphic graphic;
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        public bool isOn { get => m_IsOn; set => Set(value, true); }
+        public bool isOn { get => m_IsOn; set => Set(value); }
 
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
-
-        void Set(bool value, bool sendCallback)
+        void Set(bool value)
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
-            if (sendCallback) onValueChanged.Invoke(value);
+            onValueChanged.Invoke(value);
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable())
+            if (IsActive() && IsInteractable())
                 isOn = !isOn;
         }
     }

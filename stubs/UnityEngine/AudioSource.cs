@@ -1,67 +1,27 @@
 // Stand-in for UnityEngine.AudioSource (Unity is not here): play state over game time, no sound;
-// a clip stops playing once its length of game time has passed (unless loop).
+// a clip stops playing once its length of game time has passed.
 using System;
 
 namespace UnityEngine
 {
-    public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
+    public enum FFTWindow { BlackmanHarris = 5 }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool mute;
-        public float volume = 1;
-        public float pitch = 1;
-        public bool loop;
         public bool playOnAwake = true;
-        [NonSerialized] bool playing, paused;
-        [NonSerialized] float startTime, pausedAt, oneShotEnd;
+        [NonSerialized] bool playing;
+        [NonSerialized] float startTime, oneShotEnd;
 
-        float Elapsed => paused ? pausedAt : Time.time - startTime;
+        public bool isPlaying => (playing && clip != null && Time.time - startTime < clip.length) || Time.time < oneShotEnd;
 
-        public bool isPlaying =>
-            (playing && !paused && clip != null && (loop || Elapsed < clip.length)) || Time.time < oneShotEnd;
-
-        public float time
-        {
-            get
-            {
-                if (!playing || clip == null || clip.length <= 0) return 0;
-                float t = Elapsed;
-                return loop ? t % clip.length : Math.Min(t, clip.length);
-            }
-            set
-            {
-                if (paused) pausedAt = value;
-                else startTime = Time.time - value;
-            }
-        }
+        public float time => !playing || clip == null || clip.length <= 0 ? 0 : Math.Min(Time.time - startTime, clip.length);
 
         public void Play()
         {
             playing = true;
-            paused = false;
             startTime = Time.time;
-        }
-
-        public void Stop()
-        {
-            playing = paused = false;
-            oneShotEnd = 0;
-        }
-
-        public void Pause()
-        {
-            if (!playing || paused) return;
-            pausedAt = Elapsed;
-            paused = true;
-        }
-
-        public void UnPause()
-        {
-            if (!paused) return;
-            paused = false;
-            startTime = Time.time - pausedAt;
         }
 
         public void PlayOneShot(AudioClip shot, float volumeScale = 1)
@@ -81,7 +41,7 @@ namespace UnityEngine
             for (int i = 0; i < n; i++)
             {
                 int s = end - n + i;
-                if (s >= 0 && s < clip.samples) x[i] = clip.data[s * ch + c] * volume * Window(window, i, n);
+                if (s >= 0 && s < clip.samples) x[i] = clip.data[s * ch + c] * Window(i, n);
                 sound |= x[i] != 0;
             }
             if (!sound) return;
@@ -100,18 +60,11 @@ namespace UnityEngine
             }
         }
 
-        static float Window(FFTWindow w, int i, int n)
+        // The Blackman-Harris window (the only FFTWindow here).
+        static float Window(int i, int n)
         {
             double a = 2 * Math.PI * i / (n - 1);
-            return (float)(w switch
-            {
-                FFTWindow.Triangle => 1 - Math.Abs(2.0 * i / (n - 1) - 1),
-                FFTWindow.Hamming => 0.54 - 0.46 * Math.Cos(a),
-                FFTWindow.Hanning => 0.5 - 0.5 * Math.Cos(a),
-                FFTWindow.Blackman => 0.42 - 0.5 * Math.Cos(a) + 0.08 * Math.Cos(2 * a),
-                FFTWindow.BlackmanHarris => 0.35875 - 0.48829 * Math.Cos(a) + 0.14128 * Math.Cos(2 * a) - 0.01168 * Math.Cos(3 * a),
-                _ => 1
-            });
+            return (float)(0.35875 - 0.48829 * Math.Cos(a) + 0.14128 * Math.Cos(2 * a) - 0.01168 * Math.Cos(3 * a));
         }
     }
 }

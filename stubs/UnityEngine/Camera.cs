@@ -6,10 +6,7 @@ namespace UnityEngine
     {
         public bool orthographic = true;
         public float orthographicSize = 5;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0);
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000;
-        public float depth;
 
         public static Camera main
         {
@@ -21,8 +18,6 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
         public float aspect => (float)Screen.width / Screen.height;
         float ViewHeight => orthographicSize * 2;
         float ViewWidth => ViewHeight * aspect;
@@ -47,10 +42,6 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 s) =>
             ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z));
-
-        public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-
-        public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 
         public Ray ScreenPointToRay(Vector3 s) =>
             new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), new Vector3(0, 0, 1));

@@ -24,12 +24,6 @@ namespace UnityEngine
 
         public virtual Bounds bounds => WorldBox(transform, offset, Vector2.zero);
 
-        public bool OverlapPoint(Vector2 p)
-        {
-            Bounds b = bounds;
-            return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y;
-        }
-
         // The axis-aligned box around a local box (centre, size), through the object's world scale and z rotation.
         internal static Bounds WorldBox(Transform t, Vector2 center, Vector2 size)
         {
@@ -67,12 +61,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public Rigidbody2D rigidbody { get; internal set; }
-        public Rigidbody2D otherRigidbody { get; internal set; }
-        public Vector2 relativeVelocity { get; internal set; }
-        public bool enabled => true;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-        public Transform transform => gameObject.transform;
     }
 }

@@ -1,8 +1,7 @@
 // Stand-in for Unity's coroutine types (Unity is not here): Coroutine, YieldInstruction,
-// WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction, WaitUntil, WaitWhile, AsyncOperation.
+// WaitForSeconds, WaitForEndOfFrame, AsyncOperation.
 // A coroutine runs at once until its first yield; the engine resumes it after Update (null,
 // WaitForSeconds, a nested IEnumerator or Coroutine, an AsyncOperation) or at the end of the frame.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -18,44 +17,18 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal string scene;
         public bool allowSceneActivation { get; set; } = true;
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { progress = 1; isDone = true; completed?.Invoke(this); }
+        internal void Complete() { progress = 1; isDone = true; }
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
-        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done, endOfFrame;
         internal int minFrame;

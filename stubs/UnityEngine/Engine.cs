@@ -29,7 +29,7 @@ namespace UnityEngine
         internal static int assetDepth;
         internal static string activeScene = "";
 
-        sealed class Timer { public MonoBehaviour owner; public string name; public double due, rate; public int minFrame; public bool dead; }
+        sealed class Timer { public MonoBehaviour owner; public string name; public double due; public int minFrame; public bool dead; }
         static readonly List<Timer> invokes = new List<Timer>();
         static readonly List<(Object obj, double due)> destroys = new List<(Object, double)>();
         static readonly List<GameObject> loaded = new List<GameObject>();
@@ -243,28 +243,16 @@ namespace UnityEngine
             if (pick != null) args = new[] { arg };
             else if ((pick = none) == null) return false;
             object result = pick.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);
-            if (result is IEnumerator e && !mb.destroyed) StartCoroutine(mb, e, null);
+            if (result is IEnumerator e && !mb.destroyed) StartCoroutine(mb, e);
             return true;
         }
 
-        internal static void SendMessage(GameObject g, string name, object arg, bool hasArg, SendMessageOptions options, bool broadcast)
+        // SendMessage with DontRequireReceiver: to the object's own behaviours only.
+        internal static void SendMessage(GameObject g, string name, object arg)
         {
             if (g.destroyed || !g.activeInHierarchy) return;
-            bool received = false;
-            var targets = new List<GameObject>();
-            Gather(g, broadcast, targets);
-            foreach (GameObject t in targets)
-                foreach (Component c in t.components.ToArray())
-                    if (c is MonoBehaviour mb && !mb.destroyed && Call(mb, name, arg, hasArg)) received = true;
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Log("SendMessage " + name + " has no receiver!");
-        }
-
-        static void Gather(GameObject g, bool deep, List<GameObject> into)
-        {
-            if (!g.activeInHierarchy) return;
-            into.Add(g);
-            if (deep) foreach (Transform c in g.transform.children) Gather(c.go, true, into);
+            foreach (Component c in g.components.ToArray())
+                if (c is MonoBehaviour mb && !mb.destroyed) Call(mb, name, arg, true);
         }
 
         // ---- objects and their life ----
@@ -279,9 +267,6 @@ namespace UnityEngine
         internal static Component AddComponent(GameObject g, Type type)
         {
             if (typeof(Transform).IsAssignableFrom(type)) return SwapTransform(g, type);
-            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && g.GetComponent(req) == null) AddComponent(g, req);
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = g;
             g.components.Add(c);
@@ -401,7 +386,7 @@ namespace UnityEngine
                 foreach (Component c in x.components)
                 {
                     c.destroyed = true;
-                    if (c is MonoBehaviour mb) { StopCoroutines(mb); CancelInvokes(mb, null); }
+                    if (c is MonoBehaviour mb) StopCoroutines(mb);
                 }
             }
         }
@@ -420,7 +405,6 @@ namespace UnityEngine
                 if (mb.isOn) { mb.isOn = false; Call(mb, "OnDisable"); }
                 if (mb.awoken) Call(mb, "OnDestroy");
                 StopCoroutines(mb);
-                CancelInvokes(mb, null);
             }
             c.go.components.Remove(c);
             c.destroyed = true;
@@ -428,14 +412,14 @@ namespace UnityEngine
 
         // ---- coroutines and Invoke ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             if (!mb.go.activeInHierarchy)
             {
                 Log("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = mb, root = routine, method = method };
+            var c = new Coroutine { owner = mb };
             c.stack.Push(routine);
             coroutines.Add(c);
             c.Step();
@@ -447,24 +431,15 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines) if (c.owner == (object)mb) c.done = true;
         }
 
-        internal static void AddInvoke(MonoBehaviour mb, string name, float time, float rate) =>
-            invokes.Add(new Timer { owner = mb, name = name, due = Base + time, rate = rate, minFrame = NextFrame });
-
-        internal static void CancelInvokes(MonoBehaviour mb, string name)
-        {
-            foreach (Timer t in invokes) if (t.owner == (object)mb && (name == null || t.name == name)) t.dead = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string name) =>
-            invokes.Exists(t => !t.dead && t.owner == (object)mb && (name == null || t.name == name));
+        internal static void AddInvoke(MonoBehaviour mb, string name, float time) =>
+            invokes.Add(new Timer { owner = mb, name = name, due = Base + time, minFrame = NextFrame });
 
         static void RunInvoke(Timer t)
         {
             if (t.dead) return;
             if (t.owner.destroyed) { t.dead = true; return; }
             if (Time.frameCount < t.minFrame || Now < t.due - 1e-6) return;
-            if (t.rate < 0) t.dead = true;
-            else { t.due += Math.Max(t.rate, Dt); t.minFrame = Time.frameCount + 1; }
+            t.dead = true;
             if (!Call(t.owner, t.name))
                 Log("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.name + " couldn't be called.");
         }

@@ -13,7 +13,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -25,7 +24,6 @@ namespace UnityEngine
             foreach (Type t in components) AddComponent(t);
         }
 
-        public GameObject gameObject => this;
         public Transform transform => (Transform)components[0];
         public bool activeSelf => m_Active;
         public bool activeInHierarchy
@@ -48,8 +46,6 @@ namespace UnityEngine
             else if (before && !after) Engine.SleepTree(this);
         }
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type componentType) => Engine.AddComponent(this, componentType);
 
@@ -57,16 +53,6 @@ namespace UnityEngine
         {
             foreach (Component c in components) if (c is T t) return t;
             return default;
-        }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components) if (c.GetType().Name == type) return c;
-            return null;
         }
         public T[] GetComponents<T>()
         {
@@ -91,25 +77,8 @@ namespace UnityEngine
             foreach (Component c in g.components) if (c is T t) list.Add(t);
             foreach (Transform child in g.transform.children) Collect(child.go, includeInactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent_)
-            {
-                if (!t.go.activeInHierarchy) continue;
-                T found = t.go.GetComponent<T>();
-                if (found != null) return found;
-            }
-            return default;
-        }
 
-        public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver, false);
-        public void SendMessage(string methodName, object value) => Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver, false);
-        public void SendMessage(string methodName, SendMessageOptions options) => Engine.SendMessage(this, methodName, null, false, options, false);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.SendMessage(this, methodName, value, true, options, false);
-        public void BroadcastMessage(string methodName) => Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver, true);
-        public void BroadcastMessage(string methodName, object parameter) => Engine.SendMessage(this, methodName, parameter, true, SendMessageOptions.RequireReceiver, true);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => Engine.SendMessage(this, methodName, null, false, options, true);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => Engine.SendMessage(this, methodName, parameter, true, options, true);
+        public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.SendMessage(this, methodName, value);
 
         // Active objects of the loaded scenes only; "a/b" is a path below an object named "a"
         // ("/a/b": "a" is a root).
@@ -126,20 +95,7 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject g in Engine.objects.ToArray())
-                if (!g.destroyed && g.tag == tag && g.activeInHierarchy) list.Add(g);
-            return list.ToArray();
-        }
     }
 
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+    public enum SendMessageOptions { DontRequireReceiver = 1 }
 }

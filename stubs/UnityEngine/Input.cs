@@ -16,14 +16,10 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; private set; }
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-        public static bool GetMouseButton(int button) => button == 0 && mouseDown;
         public static bool anyKey => keys.Count > 0 || mouseDown;
-        public static bool anyKeyDown => anyKey;
         public static int touchCount => current.Length;
         public static Touch[] touches => (Touch[])current.Clone();
-        public static Touch GetTouch(int index) => current[index];
 
         internal static void BeginFrame()
         {
@@ -32,7 +28,7 @@ namespace UnityEngine
             pendingKeys.Clear();
             current = new Touch[pendingTaps.Count];
             for (int i = 0; i < current.Length; i++)
-                current[i] = new Touch { fingerId = i, position = pendingTaps[i], rawPosition = pendingTaps[i], phase = TouchPhase.Began, tapCount = 1 };
+                current[i] = new Touch { position = pendingTaps[i], phase = TouchPhase.Began };
             mouseDown = pendingTaps.Count > 0;
             if (mouseDown) mousePosition = new Vector3(pendingTaps[^1].x, pendingTaps[^1].y, 0);
             pendingTaps.Clear();
@@ -56,23 +52,14 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 rawPosition { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-        Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
+        A = 97, D = 100, RightArrow = 275, LeftArrow = 276
     }
 }

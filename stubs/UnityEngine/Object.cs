@@ -32,7 +32,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -57,20 +56,12 @@ namespace UnityEngine
         }
 
         // Instantiate: the clone of a GameObject (or of a component's GameObject, returning the cloned
-        // component). Without a parent the clone keeps the original's world pose; with a parent it keeps
-        // the original's local pose under the new parent unless instantiateInWorldSpace.
-        public static Object Instantiate(Object original) => Clone(original, null, true, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, true, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object => (T)Clone(original, parent, instantiateInWorldSpace, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
+        // component), at the original's world pose, or at its local pose under the given parent.
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, position, rotation);
 
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+        static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -89,16 +80,14 @@ namespace UnityEngine
             Transform t = root.transform, st = src.transform;
             if (pos.HasValue)
             {
-                if (parent != null) t.SetParentCore(parent, false);
                 t.position = pos.Value;
                 t.rotation = rot.Value;
             }
-            else if (parent != null && !worldStays) t.SetParentCore(parent, false);
+            else if (parent != null) t.SetParentCore(parent, false);
             else
             {
                 t.m_LocalPosition = st.position;
                 t.m_LocalRotation = st.rotation;
-                if (parent != null) t.SetParentCore(parent, true);
             }
             if (!Engine.loading && Engine.assetDepth == 0 && root.activeInHierarchy) Engine.WakeTree(root);
             return map[original] as Object;

@@ -6,8 +6,6 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = -5;
 
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) => false;
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             hitInfo = default;
@@ -26,25 +24,15 @@ namespace UnityEngine
             dir = direction.normalized;
         }
 
-        public Vector3 direction { get => dir; set => dir = value.normalized; }
-        public Vector3 GetPoint(float distance) => origin + dir * distance;
         public override string ToString() => $"Origin: {origin}, Dir: {dir}";
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; set; }
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
-    public class Collider : Component
-    {
-        public bool enabled = true;
-        public bool isTrigger;
-    }
+    public class Collider : Component { }
 
     public struct LayerMask
     {

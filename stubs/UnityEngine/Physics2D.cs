@@ -93,13 +93,7 @@ namespace UnityEngine
                 self.gameObject.SendMessage("OnTrigger" + phase + "2D", other, SendMessageOptions.DontRequireReceiver);
                 return;
             }
-            Rigidbody2D rb = other.attachedRigidbody, own = self.attachedRigidbody;
-            Vector2 v = rb != null ? rb.velocity : Vector2.zero, w = own != null ? own.velocity : Vector2.zero;
-            var collision = new Collision2D
-            {
-                collider = other, otherCollider = self, rigidbody = rb, otherRigidbody = own,
-                relativeVelocity = new Vector2(v.x - w.x, v.y - w.y)
-            };
+            var collision = new Collision2D { collider = other, rigidbody = other.attachedRigidbody };
             self.gameObject.SendMessage("OnCollision" + phase + "2D", collision, SendMessageOptions.DontRequireReceiver);
         }
     }

@@ -12,8 +12,6 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
-        public static Object Load(string path) => Load(path, typeof(Object));
-
         public static Object Load(string path, Type type)
         {
             if (type.IsAssignableFrom(typeof(GameObject)))
@@ -38,8 +36,6 @@ namespace UnityEngine
                 if (FromFile(f, typeof(T)) is T t) list.Add(t);
             return list.ToArray();
         }
-
-        public static Object[] LoadAll(string path) => LoadAll<Object>(path);
 
         // A PNG gives a Texture2D, or its Sprite when a Sprite is asked for; a WAV gives an AudioClip.
         static Object FromFile(string file, Type type)

@@ -3,20 +3,16 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force = 0, Impulse = 1 }
+    public enum ForceMode2D { Force = 0 }
 
-    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+    public enum RigidbodyType2D { Dynamic = 0, Static = 2 }
 
     [Flags]
     public enum RigidbodyConstraints2D
     {
         None = 0,
         FreezePositionX = 1,
-        FreezePositionY = 2,
-        FreezePosition = 3,
-        FreezeRotation = 4,
-        FreezeAll = 7
-    }
+        FreezePositionY = 2    }
 
     public class Rigidbody2D : Component
     {
@@ -26,7 +22,6 @@ namespace UnityEngine
         public RigidbodyType2D bodyType;
         public bool simulated = true;
         [NonSerialized] Vector2 v;
-        [NonSerialized] float av;
         [NonSerialized] bool sleeping;
 
         // Like Box2D, a non-zero velocity wakes the body; zero does not.
@@ -36,28 +31,10 @@ namespace UnityEngine
             set { v = value; if (value.x != 0 || value.y != 0) sleeping = false; }
         }
 
-        public float angularVelocity
-        {
-            get => av;
-            set { av = value; if (value != 0) sleeping = false; }
-        }
-
-        public bool isKinematic
-        {
-            get => bodyType == RigidbodyType2D.Kinematic;
-            set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic;
-        }
-
-        public Vector2 position
-        {
-            get => transform.position;
-            set => transform.position = new Vector3(value.x, value.y, transform.position.z);
-        }
-
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
-            float k = (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1) / mass;
+            float k = Time.fixedDeltaTime / mass;
             v = new Vector2(v.x + force.x * k, v.y + force.y * k);
             sleeping = false;
         }
@@ -65,7 +42,6 @@ namespace UnityEngine
         public void Sleep() => sleeping = true;
         public void WakeUp() => sleeping = false;
         public bool IsSleeping() => sleeping;
-        public bool IsAwake() => !sleeping;
 
         internal void Step(float dt)
         {
@@ -74,14 +50,8 @@ namespace UnityEngine
                 v = new Vector2(v.x + Physics2D.gravity.x * gravityScale * dt, v.y + Physics2D.gravity.y * gravityScale * dt);
             if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0;
             if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
-            if ((constraints & RigidbodyConstraints2D.FreezeRotation) != 0) av = 0;
             Vector3 p = transform.position;
             transform.position = new Vector3(p.x + v.x * dt, p.y + v.y * dt, p.z);
-            if (av != 0)
-            {
-                Vector3 e = transform.eulerAngles;
-                transform.eulerAngles = new Vector3(e.x, e.y, e.z + av * dt);
-            }
         }
     }
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         string value = "";
         public Color color = Color.white;
-        public int fontSize;
-        public float characterSize = 1;
 
         public string text
         {

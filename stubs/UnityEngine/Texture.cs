@@ -16,12 +16,5 @@ namespace UnityEngine
         }
     }
 
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth)
-        {
-            this.width = width;
-            this.height = height;
-        }
-    }
+    public class RenderTexture : Texture { }
 }
