@@ -119,6 +119,8 @@ public static class UIPrefabs
         Btn(root, "btnHangar", 270, 200, 300, 150, ui, "OnClickHangar");
         Btn(root, "btnMission", 810, 200, 300, 150, ui, "OnClickMission");
         ui.player = BuildShip(ui.transform);
+        // The ship's debug switch, wired in the same prefab; it stays in play when the panel hides.
+        Tog(ui.transform, "togDebug", 90, 1820, 120, 120).onValueChanged.AddPersistentListener(ui.player, "SetDebugModel");
         return ui.gameObject;
     }
 

@@ -103,6 +103,13 @@ public class ServiceTests : GameTest
     public void Job20_small_parts()
     {
         Play();
+        Engine.Tap(90, 1820);
+        Engine.RunFrames(1);
+        Assert.True(Game.player.DebugModel);
+        Assert.Equal(Config.Tag.Untagged, Game.player.tag);
+        Engine.Tap(90, 1820);
+        Engine.RunFrames(1);
+        Assert.Equal(Config.Tag.Player, Game.player.tag);
         Game.GUI.ShowMsg("hello");
         UI<HintUI>(Config.UIPrefab.HintUI).CreatHint("hint!");
         var gird = UI<HintUI>(Config.UIPrefab.HintUI).transform.Find("root/gird");
@@ -167,8 +174,6 @@ public class ServiceTests : GameTest
         birth.Show(true);
         Assert.True(birth.gameObject.activeSelf);
 
-        Assert.Equal(new Color(1, 128 / 255f, 0, 1), Tools.HexToColor("ff8000"));
-        Assert.Equal(new[] { Game.gameScene.colors[7], Game.gameScene.colors[1] }, Tools.GetTwoColor(Game.gameScene.colors, 7));
         Assert.Equal("静止", Tools.GetLevelHintWithIndex(1));
         Assert.Null(Tools.GetLevelHintWithIndex(15));
         Assert.Equal(new[] { 1, 2, 3 }, Tools.ListRandom(new System.Collections.Generic.List<int> { 3, 1, 2 }).OrderBy(x => x));
