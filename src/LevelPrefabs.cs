@@ -51,22 +51,12 @@ public static class LevelPrefabs
         return r;
     }
 
-    static GameObject Ui(string name, GameObject parent, float x, float y, float w, float h)
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        var rt = (RectTransform)go.transform;
-        if (parent != null) rt.SetParent(parent.transform, false);
-        rt.sizeDelta = new Vector2(w, h);
-        rt.localPosition = new Vector3(x, y, 0);
-        return go;
-    }
-
     // ---- UI items ----
 
     /// <summary>HintUI.CreatHint: a Text that fades away.</summary>
     static GameObject BuildHint()
     {
-        var go = Ui("hint", null, 0, 0, 800, 80);
+        var go = UIPrefabs.Ui(null, "hint", 0, 0, 800, 80);
         var text = go.AddComponent<Text>();
         text.raycastTarget = false;
         return go;
@@ -75,20 +65,20 @@ public static class LevelPrefabs
     /// <summary>MissionUI's row: Mission with its text (localized term), claim button, reward and icon.</summary>
     static GameObject BuildMissionItem()
     {
-        var go = Ui("mission-item", null, 0, 0, 900, 160);
+        var go = UIPrefabs.Ui(null, "mission-item", 0, 0, 900, 160);
         var mission = go.AddComponent<Mission>();
-        var messionText = Ui("messionText", go, -150, 0, 500, 100).AddComponent<Text>();
+        var messionText = UIPrefabs.Ui(go.transform, "messionText", -150, 0, 500, 100).AddComponent<Text>();
         messionText.gameObject.AddComponent<Localize>();
-        var icon = Ui("icon", go, 200, 0, 80, 80);
+        var icon = UIPrefabs.Ui(go.transform, "icon", 200, 0, 80, 80);
         icon.AddComponent<Image>();
-        var txtMoney = Ui("txtMoney", go, 280, 0, 100, 80).AddComponent<Text>();
+        var txtMoney = UIPrefabs.Ui(go.transform, "txtMoney", 280, 0, 100, 80).AddComponent<Text>();
         txtMoney.text = "0";
-        var btn = Ui("btMession", go, 380, 0, 120, 120);
+        var btn = UIPrefabs.Ui(go.transform, "btMession", 380, 0, 120, 120);
         var button = btn.AddComponent<Button>();
         button.targetGraphic = btn.AddComponent<Image>();
         button.onClick.AddPersistentListener(mission, "OnClickReceiveReward");
         btn.AddComponent<AudioPlay>();
-        Ui("Checkmark", btn, 0, 0, 80, 80).AddComponent<Text>().raycastTarget = false;
+        UIPrefabs.Ui(btn.transform, "Checkmark", 380, 0, 80, 80).AddComponent<Text>().raycastTarget = false;
         Scenes.Set(mission, "messionText", messionText);
         Scenes.Set(mission, "btMession", button);
         Scenes.Set(mission, "txtMoney", txtMoney);
@@ -99,9 +89,9 @@ public static class LevelPrefabs
     /// <summary>The share overlay shown while the screen is captured.</summary>
     static GameObject BuildShare()
     {
-        var go = Ui("share", null, 540, 960, 1080, 1920);
+        var go = UIPrefabs.Ui(null, "share", 540, 960, 1080, 1920);
         go.AddComponent<Canvas>().sortingOrder = 100;
-        var image = Ui("image", go, 0, 0, 1080, 1920).AddComponent<Image>();
+        var image = UIPrefabs.Ui(go.transform, "image", 540, 960, 1080, 1920).AddComponent<Image>();
         image.raycastTarget = false;
         return go;
     }

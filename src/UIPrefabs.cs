@@ -1,4 +1,3 @@
-using System.Reflection;
 using DynamicLight2D;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,7 +31,7 @@ public static class UIPrefabs
     // ---- small helpers ----
 
     /// <summary>A new child with a RectTransform; its pivot at screen point (x, y).</summary>
-    static GameObject Ui(Transform parent, string name, float x, float y, float w, float h)
+    public static GameObject Ui(Transform parent, string name, float x, float y, float w, float h)
     {
         var go = new GameObject(name, typeof(RectTransform));
         var rt = (RectTransform)go.transform;
@@ -83,17 +82,6 @@ public static class UIPrefabs
     static void Backdrop(Transform root) =>
         Ui(root, "bg", 540, 960, 1080, 1920).AddComponent<Image>().color = new Color(0, 0, 0, 0.6f);
 
-    /// <summary>Sets a field (private [SerializeField] ones too) as the Inspector would.</summary>
-    static void Set(object target, string field, object value)
-    {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return; }
-        }
-        throw new System.MissingFieldException(target.GetType().Name, field);
-    }
-
     // ---- the prefabs ----
 
     /// <summary>The splash: a black screen and a logo that fade away, and a particle.</summary>
@@ -106,8 +94,8 @@ public static class UIPrefabs
         var logo = Graphic<Image>(go.transform, "logo", 540, 960, 600, 300);
         var particle = new GameObject("particle");
         particle.transform.SetParent(go.transform, false);
-        Set(black, "imageArr", new[] { bg, logo });
-        Set(black, "particle", particle.AddComponent<ParticleSystem>());
+        Scenes.Set(black, "imageArr", new[] { bg, logo });
+        Scenes.Set(black, "particle", particle.AddComponent<ParticleSystem>());
         return go;
     }
 
@@ -164,7 +152,7 @@ public static class UIPrefabs
     static GameObject BuildHintUI()
     {
         var ui = Panel<HintUI>("HintUI", out Transform root);
-        Set(ui, "gird", Ui(root, "gird", 540, 1300, 800, 400).transform);
+        Scenes.Set(ui, "gird", Ui(root, "gird", 540, 1300, 800, 400).transform);
         return ui.gameObject;
     }
 
@@ -179,7 +167,7 @@ public static class UIPrefabs
             bars[i].rectTransform.pivot = new Vector2(0, 0.5f);
             bars[i].color = new Color(1, 1, 1, 0.5f);
         }
-        Set(ui, "bars", bars);
+        Scenes.Set(ui, "bars", bars);
         return ui.gameObject;
     }
 
@@ -206,8 +194,8 @@ public static class UIPrefabs
         var share = Btn(root, "btnShare", 990, 1540, 120, 120, ui, "OnClickShare");
         Btn(root, "btnRotate", 90, 1680, 120, 120, ui, "OnClickRotate");
         Btn(root, "btnResetPosition", 90, 1540, 120, 120, ui, "OnClickResetPosition");
-        Set(ui, "obj_gold", coin.gameObject);
-        Set(ui, "objShare", share.gameObject);
+        Scenes.Set(ui, "obj_gold", coin.gameObject);
+        Scenes.Set(ui, "objShare", share.gameObject);
 
         // GameUI.Start adds the listeners of these two itself.
         var hideUI = Ui(ui.transform, "hideUI", 540, 960, 1080, 1920);
@@ -221,7 +209,7 @@ public static class UIPrefabs
     static GameObject BuildDeadEffectUI()
     {
         var ui = Panel<DeadEffectUI>("DeadEffectUI", out Transform root);
-        Set(ui, "image", Graphic<Image>(root, "image", 540, 960, 1080, 1920));
+        Scenes.Set(ui, "image", Graphic<Image>(root, "image", 540, 960, 1080, 1920));
         return ui.gameObject;
     }
 
@@ -230,7 +218,7 @@ public static class UIPrefabs
     {
         var ui = Panel<MissionUI>("MissionUI", out Transform root);
         Backdrop(root);
-        Set(ui, "content", Ui(root, "content", 540, 1000, 900, 1000).transform);
+        Scenes.Set(ui, "content", Ui(root, "content", 540, 1000, 900, 1000).transform);
         Btn(root, "btnMissionClose", 900, 1600, 120, 120, ui, "OnClickClose");
         return ui.gameObject;
     }
@@ -239,7 +227,7 @@ public static class UIPrefabs
     {
         var ui = Panel<AskUI>("AskUI", out Transform root);
         Backdrop(root);
-        Set(ui, "tip", Graphic<Text>(root, "tip", 540, 1050, 800, 200));
+        Scenes.Set(ui, "tip", Graphic<Text>(root, "tip", 540, 1050, 800, 200));
         Btn(root, "btnYes", 390, 850, 250, 120, ui, "OnClickYes");
         Btn(root, "btnNo", 690, 850, 250, 120, ui, "OnClickNo");
         return ui.gameObject;
@@ -253,8 +241,8 @@ public static class UIPrefabs
         mask.color = new Color(0, 0, 0, 0.5f);
         var finger = Graphic<Image>(root, "finger", 270, 600, 150, 150);
         Graphic<Image>(finger.transform, "pos", 240, 660, 100, 100);
-        Set(ui, "mask", mask.transform);
-        Set(ui, "finger", finger.gameObject);
+        Scenes.Set(ui, "mask", mask.transform);
+        Scenes.Set(ui, "finger", finger.gameObject);
         return ui.gameObject;
     }
 
@@ -273,9 +261,9 @@ public static class UIPrefabs
         var no = Btn(root, "bt_no", 690, 800, 250, 120, ui, "OnClickNo").gameObject;
         great.SetActive(false);
         no.SetActive(false);
-        Set(ui, "img_star", stars);
-        Set(ui, "bt_great", great);
-        Set(ui, "bt_no", no);
+        Scenes.Set(ui, "img_star", stars);
+        Scenes.Set(ui, "bt_great", great);
+        Scenes.Set(ui, "bt_no", no);
         return ui.gameObject;
     }
 
@@ -319,12 +307,12 @@ public static class UIPrefabs
         var great = Btn(root, "btnGreat", 540, 520, 300, 120, ui, "OnClickGreat");
         Btn(root, "btnHangarClose", 900, 1700, 120, 120, ui, "OnClickClose");
 
-        Set(ui, "scrollRect", scrollRect);
-        Set(ui, "scrollbar", scrollbar);
-        Set(ui, "have", new[] { owned.gameObject, buy.gameObject, great.gameObject });
-        Set(ui, "img_hp", hp);
-        Set(ui, "text_size", sizes);
-        Set(ui, "money", money);
+        Scenes.Set(ui, "scrollRect", scrollRect);
+        Scenes.Set(ui, "scrollbar", scrollbar);
+        Scenes.Set(ui, "have", new[] { owned.gameObject, buy.gameObject, great.gameObject });
+        Scenes.Set(ui, "img_hp", hp);
+        Scenes.Set(ui, "text_size", sizes);
+        Scenes.Set(ui, "money", money);
         return ui.gameObject;
     }
 
@@ -333,8 +321,8 @@ public static class UIPrefabs
     {
         var ui = Panel<SettingUI>("SettingUI", out Transform root);
         Backdrop(root);
-        Set(ui, "togMusic", Tog(root, "togMusic", 540, 1100, 150, 150));
-        Set(ui, "togVoice", Tog(root, "togVoice", 540, 900, 150, 150));
+        Scenes.Set(ui, "togMusic", Tog(root, "togMusic", 540, 1100, 150, 150));
+        Scenes.Set(ui, "togVoice", Tog(root, "togVoice", 540, 900, 150, 150));
         Btn(root, "btnSettingClose", 540, 600, 250, 120, ui, "OnClickClose");
         return ui.gameObject;
     }
