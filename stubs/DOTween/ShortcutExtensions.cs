@@ -121,14 +121,7 @@ namespace DG.Tweening
                 return t => { Color c = target.color; c.a = Lerp(s, endValue, t); target.color = c; };
             });
 
-        public static Tweener DOFade(this Image target, float endValue, float duration)
-            => Make(target, duration, () =>
-            {
-                float s = target.color.a;
-                return t => { Color c = target.color; c.a = Lerp(s, endValue, t); target.color = c; };
-            });
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
             => Make(target, duration, () =>
             {
                 float s = target.color.a;
