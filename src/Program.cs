@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using UnityEngine;
+using SonicBloom.Koreo;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -45,36 +46,37 @@ public static class Program
         bool quit = false;
         while (!quit)
         {
-            // Lines are applied on this thread, before the frame that takes them as input.
-            while (!quit && Time.time >= waitUntil && lines.TryDequeue(out string line))
-            {
-                string[] p = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                if (p.Length == 0) continue;
-                switch (p[0].ToLowerInvariant())
-                {
-                    case "a": Engine.PressKey(KeyCode.A); break;
-                    case "d": Engine.PressKey(KeyCode.D); break;
-                    case "left": Engine.PressKey(KeyCode.LeftArrow); break;
-                    case "right": Engine.PressKey(KeyCode.RightArrow); break;
-                    case "tap" when p.Length == 3:
-                        Engine.Tap(float.Parse(p[1], CultureInfo.InvariantCulture), float.Parse(p[2], CultureInfo.InvariantCulture));
-                        break;
-                    case "click" when p.Length >= 2:
-                        string name = line.Trim().Substring(5).Trim();
-                        if (!Engine.Click(name)) Engine.Log("nothing to click: " + name);
-                        break;
-                    case "pause": Engine.ApplicationPause(true); break;
-                    case "resume": Engine.ApplicationPause(false); break;
-                    case "wait" when p.Length == 2:
-                        waitUntil = Time.time + float.Parse(p[1], CultureInfo.InvariantCulture);
-                        break;
-                    case "quit": quit = true; break;
-                    default: Engine.Log("unknown input: " + line); break;
-                }
-            }
-            if (quit) break;
             try
             {
+                // Lines are applied on this thread, before the frame that takes them as input.
+                while (!quit && Time.time >= waitUntil && lines.TryDequeue(out string line))
+                {
+                    string[] p = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    if (p.Length == 0) continue;
+                    switch (p[0].ToLowerInvariant())
+                    {
+                        case "a": Engine.PressKey(KeyCode.A); break;
+                        case "d": Engine.PressKey(KeyCode.D); break;
+                        case "left": Engine.PressKey(KeyCode.LeftArrow); break;
+                        case "right": Engine.PressKey(KeyCode.RightArrow); break;
+                        case "tap" when p.Length == 3:
+                            Engine.Tap(float.Parse(p[1], CultureInfo.InvariantCulture), float.Parse(p[2], CultureInfo.InvariantCulture));
+                            break;
+                        case "click" when p.Length >= 2:
+                            string name = line.Trim().Substring(5).Trim();
+                            if (!Engine.Click(name)) Engine.Log("nothing to click: " + name);
+                            break;
+                        case "pause": Engine.ApplicationPause(true); break;
+                        case "resume": Engine.ApplicationPause(false); break;
+                        case "wait" when p.Length == 2:
+                            waitUntil = Time.time + float.Parse(p[1], CultureInfo.InvariantCulture);
+                            break;
+                        case "event" when p.Length == 2: Koreographer.Instance.SendEvent(p[1]); break;
+                        case "quit": quit = true; break;
+                        default: Engine.Log("unknown input: " + line); break;
+                    }
+                }
+                if (quit) break;
                 Engine.Frame();
             }
             catch (Exception e)
