@@ -280,7 +280,7 @@ public class TreasureBox : MonoBehaviour
             if (treasureBoxType != TreasureBoxType.goldCoin)
             {
                 // While the cooldown is still running, only the timer is shown and the chest stays
-                // closed. Update keeps calling this method until the time is up.
+                // closed. Update calls this method again when the time is up.
                 if (time < SDKManager.Instance.lastRewardPlaySpan)
                 {
                     countDown.gameObject.SetActive(true);
@@ -383,7 +383,7 @@ public class TreasureBox : MonoBehaviour
             }
             else
             {
-                rewardAsked = true;
+                rewardAsked = AppLovin.IsIncentInterstitialReady();
                 if (treasureBoxType == TreasureBoxType.hp)
                 {
                     SDKManager.Instance.applovinSDK.ShowRewardAds();

@@ -50,11 +50,6 @@ public static class AppLovin
 
     public static void ShowInterstitial()
     {
-        if (!interstitialReady)
-        {
-            Send("DISPLAYFAILED");
-            return;
-        }
         interstitialReady = false;
         Send("DISPLAYEDINTER");
         Send("VIDEOSTOPPED");
@@ -63,11 +58,6 @@ public static class AppLovin
 
     public static void ShowRewardedInterstitial()
     {
-        if (!rewardedReady)
-        {
-            Send("DISPLAYFAILED");
-            return;
-        }
         rewardedReady = false;
         Send("REWARDAPPROVEDINFO");
         Send("HIDDENREWARDED");

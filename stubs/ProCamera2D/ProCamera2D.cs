@@ -12,7 +12,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         public Transform TargetTransform;
         public float TargetInfluenceH = 1f;
         public float TargetInfluenceV = 1f;
-        public Vector2 TargetOffset;
     }
 
     public class ProCamera2D : MonoBehaviour
@@ -30,8 +29,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 
         public List<CameraTarget> CameraTargets = new List<CameraTarget>();
         public bool FollowHorizontal = true;
-        public bool FollowVertical = true;
-        public float HorizontalFollowSmoothness = 0.15f;
+        const float HorizontalFollowSmoothness = 0.15f;
         public float VerticalFollowSmoothness = 0.15f;
 
         // The shake offset put on the camera last frame, taken off again before following.
@@ -57,13 +55,13 @@ namespace Com.LuisPedroFonseca.ProCamera2D
             {
                 if (t.TargetTransform == null) continue;
                 Vector3 p = t.TargetTransform.position;
-                x += (p.x + t.TargetOffset.x) * t.TargetInfluenceH;
-                y += (p.y + t.TargetOffset.y) * t.TargetInfluenceV;
+                x += p.x * t.TargetInfluenceH;
+                y += p.y * t.TargetInfluenceV;
                 sumH += t.TargetInfluenceH;
                 sumV += t.TargetInfluenceV;
             }
             if (FollowHorizontal && sumH > 0) pos.x = Approach(pos.x, x / sumH, HorizontalFollowSmoothness);
-            if (FollowVertical && sumV > 0) pos.y = Approach(pos.y, y / sumV, VerticalFollowSmoothness);
+            if (sumV > 0) pos.y = Approach(pos.y, y / sumV, VerticalFollowSmoothness);
             ProCamera2DShake shake = GetComponent<ProCamera2DShake>();
             appliedShake = shake != null ? shake.offset : new Vector3(0, 0, 0);
             transform.position = pos + appliedShake;

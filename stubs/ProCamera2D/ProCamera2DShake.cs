@@ -12,7 +12,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         public Vector2 Strength = new Vector2(1, 1);
         public float Duration = 0.5f;
         public int Vibrato = 10;
-        public float Randomness = 0.1f;
     }
 
     public class ConstantShakePreset : ScriptableObject
@@ -61,7 +60,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
                 duration = preset.Duration,
                 strength = preset.Strength,
                 interval = preset.Duration / Math.Max(preset.Vibrato, 1),
-                randomness = preset.Randomness,
+                randomness = 0.1f,
                 angle = (float)(random.NextDouble() * 360),
             });
         }

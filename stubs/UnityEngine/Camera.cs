@@ -6,7 +6,7 @@ namespace UnityEngine
     {
         public bool orthographic = true;
         public float orthographicSize = 5;
-        public float nearClipPlane = 0.3f;
+        const float nearClipPlane = 0.3f;
 
         public static Camera main
         {

@@ -32,10 +32,8 @@ namespace UnityEngine
             foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
             {
                 if (!c.enabled || !c.gameObject.activeInHierarchy) continue;
-                Rigidbody2D rb = c.attachedRigidbody;
-                if (rb != null && !rb.simulated) continue;
                 cols.Add(c);
-                bodies.Add(rb);
+                bodies.Add(c.attachedRigidbody);
                 boxes.Add(c.bounds);
             }
 
@@ -48,8 +46,6 @@ namespace UnityEngine
                     if (a == null && b == null) continue;
                     if (a != null && ReferenceEquals(a, b)) continue;
                     bool trigger = cols[i].isTrigger || cols[j].isTrigger;
-                    // As in Unity, kinematic/static pairs give trigger contacts but no collision contacts.
-                    if (!trigger && !Dynamic(a) && !Dynamic(b)) continue;
                     Vector3 p = boxes[i].min, q = boxes[i].max, r = boxes[j].min, s = boxes[j].max;
                     if (p.x > s.x || r.x > q.x || p.y > s.y || r.y > q.y) continue;
                     bool first = cols[i].GetInstanceID() < cols[j].GetInstanceID();
@@ -69,8 +65,6 @@ namespace UnityEngine
             contactSet = nowSet;
             return true;
         }
-
-        static bool Dynamic(Rigidbody2D rb) => rb != null && rb.bodyType == RigidbodyType2D.Dynamic;
 
         // Unity sends no Stay messages when every body of the contact sleeps.
         static bool Awake(Collider2D c)

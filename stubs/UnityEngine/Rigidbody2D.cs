@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public enum ForceMode2D { Force = 0 }
 
-    public enum RigidbodyType2D { Dynamic = 0, Static = 2 }
-
     [Flags]
     public enum RigidbodyConstraints2D
     {
@@ -17,10 +15,7 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public float gravityScale = 1;
-        public float mass = 1;
         public RigidbodyConstraints2D constraints;
-        public RigidbodyType2D bodyType;
-        public bool simulated = true;
         [NonSerialized] Vector2 v;
         [NonSerialized] bool sleeping;
 
@@ -33,8 +28,7 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            if (bodyType != RigidbodyType2D.Dynamic) return;
-            float k = Time.fixedDeltaTime / mass;
+            float k = Time.fixedDeltaTime;
             v = new Vector2(v.x + force.x * k, v.y + force.y * k);
             sleeping = false;
         }
@@ -45,9 +39,8 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            if (!simulated || sleeping || bodyType == RigidbodyType2D.Static) return;
-            if (bodyType == RigidbodyType2D.Dynamic)
-                v = new Vector2(v.x + Physics2D.gravity.x * gravityScale * dt, v.y + Physics2D.gravity.y * gravityScale * dt);
+            if (sleeping) return;
+            v = new Vector2(v.x + Physics2D.gravity.x * gravityScale * dt, v.y + Physics2D.gravity.y * gravityScale * dt);
             if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0;
             if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
             Vector3 p = transform.position;
