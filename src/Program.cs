@@ -62,6 +62,10 @@ public static class Program
                         case "tap" when p.Length == 3:
                             Engine.Tap(float.Parse(p[1], CultureInfo.InvariantCulture), float.Parse(p[2], CultureInfo.InvariantCulture));
                             break;
+                        case "drag" when p.Length == 5:
+                            float F(int i) => float.Parse(p[i], CultureInfo.InvariantCulture);
+                            Engine.Drag(F(1), F(2), F(3), F(4));
+                            break;
                         case "click" when p.Length >= 2:
                             string name = line.Trim().Substring(5).Trim();
                             if (!Engine.Click(name)) Engine.Log("nothing to click: " + name);

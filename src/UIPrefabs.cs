@@ -278,7 +278,9 @@ public static class UIPrefabs
         const float y = 1100, step = 300;
         var ui = Panel<HangarUI>("HangarUI", out Transform root);
         Backdrop(root);
-        var scrollRect = Ui(root, "ScrollView", 540, y, 1080, 400).AddComponent<ScrollRect>();
+        var view = Ui(root, "ScrollView", 540, y, 1080, 400);
+        view.AddComponent<Image>().color = new Color(0, 0, 0, 0); // catches swipes between the ships
+        var scrollRect = view.AddComponent<ScrollRect>();
         scrollRect.vertical = false;
         var content = (RectTransform)Ui(scrollRect.transform, "Content", 0, y, 1080 + step * (LevelPrefabs.ShipCount - 1), 300).transform;
         content.pivot = new Vector2(0, 0.5f);

@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.EventSystems.EventSystem (Unity is not here): UI input on the screen.
-// On a mouse button 0 down it finds the topmost active raycast-target Graphic under
-// Input.mousePosition and sends a click to the first handler on it or its parents
-// (Button presses, Toggle flips).
+// A mouse button 0 press picks the topmost active raycast-target Graphic under Input.mousePosition.
+// From it up through its parents, the first object with a click handler (Button presses, Toggle
+// flips) gets the click when the button is released over it again (a tap: in its press frame),
+// unless the pointer moved 10 px or more from the press first: then the first object with a drag
+// handler (ScrollRect) gets begin-drag, drag (each move, with its delta) and end-drag.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -20,8 +22,14 @@ namespace UnityEngine.EventSystems
             }
         }
 
+        const float DragThreshold = 10;
+
         int hitFrame = -1;
         Graphic hit;
+        PointerEventData pointer; // the press in progress
+        GameObject press, drag;    // its click and drag handlers, found at the press
+        Vector2 pressPosition;
+        bool dragging;
 
         void OnEnable()
         {
@@ -33,10 +41,33 @@ namespace UnityEngine.EventSystems
 
         void Update()
         {
-            Graphic g = PointerHit();
-            if (g == null) return;
-            var data = new PointerEventData(this);
-            Execute<IPointerClickHandler>(g.gameObject, h => h.OnPointerClick(data));
+            if (Input.GetMouseButtonDown(0))
+            {
+                Graphic g = PointerHit();
+                pointer = new PointerEventData(this) { position = Input.mousePosition };
+                pressPosition = pointer.position;
+                press = Handler<IPointerClickHandler>(g);
+                drag = Handler<IDragHandler>(g);
+                dragging = false;
+            }
+            if (pointer == null) return;
+            Vector2 position = Input.mousePosition;
+            pointer.delta = position - pointer.position;
+            pointer.position = position;
+            if (drag != null && pointer.delta.sqrMagnitude > 0)
+            {
+                if (!dragging && Vector2.Distance(position, pressPosition) >= DragThreshold)
+                {
+                    dragging = true;
+                    Send<IBeginDragHandler>(drag, h => h.OnBeginDrag(pointer));
+                }
+                if (dragging) Send<IDragHandler>(drag, h => h.OnDrag(pointer));
+            }
+            if (!Input.mouseUp) return;
+            if (dragging) Send<IEndDragHandler>(drag, h => h.OnEndDrag(pointer));
+            else if (press != null && Handler<IPointerClickHandler>(RaycastTop(position)) == press)
+                Send<IPointerClickHandler>(press, h => h.OnPointerClick(pointer));
+            pointer = null;
         }
 
         // Whether this frame's pointer (a mouse button 0 down / touch) is over a raycast-target Graphic.
@@ -99,22 +130,21 @@ namespace UnityEngine.EventSystems
             return a.Count.CompareTo(b.Count);
         }
 
-        // Sends to the handlers on the first object, from go up its parents, that has an active one.
-        static void Execute<T>(GameObject go, System.Action<T> send) where T : class, IEventSystemHandler
+        // The first object, from the hit Graphic up its parents, with an active handler of T.
+        static GameObject Handler<T>(Graphic hit) where T : class, IEventSystemHandler
         {
-            for (Transform t = go.transform; t != null; t = t.parent)
-            {
-                bool found = false;
+            for (Transform t = hit == null ? null : hit.transform; t != null; t = t.parent)
                 foreach (MonoBehaviour mb in t.GetComponents<MonoBehaviour>())
-                {
-                    if (mb is T h && mb.isActiveAndEnabled)
-                    {
-                        found = true;
-                        send(h);
-                    }
-                }
-                if (found) return;
-            }
+                    if (mb is T && mb.isActiveAndEnabled) return t.gameObject;
+            return null;
+        }
+
+        // Sends to the object's active handlers of T.
+        static void Send<T>(GameObject go, System.Action<T> send) where T : class, IEventSystemHandler
+        {
+            if (go == null) return;
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                if (mb is T h && mb.isActiveAndEnabled) send(h);
         }
     }
 }

@@ -3,16 +3,9 @@
 // LoadSceneAsync reports 0.9 from the next frame and loads once allowSceneActivation is true.
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        internal string m_Name;
-        public string name => m_Name;
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Engine.RequestLoad(sceneName);
         public static AsyncOperation LoadSceneAsync(string sceneName) => Engine.RequestLoadAsync(sceneName);
-        public static Scene GetActiveScene() => new Scene { m_Name = Engine.activeScene };
     }
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static bool loading;
         internal static int assetDepth;
-        internal static string activeScene = "";
 
         sealed class Timer { public MonoBehaviour owner; public string name; public double due; public int minFrame; public bool dead; }
         static readonly List<Timer> invokes = new List<Timer>();
@@ -58,7 +57,6 @@ namespace UnityEngine
             pendingScene = null;
             loading = inFrame = hostCall = busyLoading = false;
             assetDepth = 0;
-            activeScene = "";
             Time.frameCount = 0;
             Input.Clear();
             Application.systemLanguage = SystemLanguage.English;
@@ -93,6 +91,8 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) => Input.pendingKeys.Add(key);
         public static void Tap(float x, float y) => Input.pendingTaps.Add(new Vector2(x, y));
+        // A finger/mouse down at (x1, y1) that moves straight to (x2, y2) over the next 10 frames and lifts there.
+        public static void Drag(float x1, float y1, float x2, float y2) => Input.QueueDrag(x1, y1, x2, y2);
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) Frame(); }
         public static void RunSeconds(float seconds) => RunFrames((int)Math.Ceiling(seconds * 60 - 1e-3));
 
@@ -470,7 +470,6 @@ namespace UnityEngine
             {
                 foreach (GameObject g in objects.ToArray())
                     if (!g.destroyed && g.transform.parent_ == null && !g.dontDestroy) DestroyObject(g);
-                activeScene = name;
                 loading = true;
                 loaded.Clear();
                 try { scenes[name](); }

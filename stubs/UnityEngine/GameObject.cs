@@ -60,24 +60,6 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t) list.Add(t);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default;
-        }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            Collect(this, includeInactive, list);
-            return list.ToArray();
-        }
-        static void Collect<T>(GameObject g, bool includeInactive, List<T> list)
-        {
-            if (!includeInactive && !g.activeInHierarchy) return;
-            foreach (Component c in g.components) if (c is T t) list.Add(t);
-            foreach (Transform child in g.transform.children) Collect(child.go, includeInactive, list);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.SendMessage(this, methodName, value);
 
         // Active objects of the loaded scenes only; "a/b" is a path below an object named "a"

@@ -84,18 +84,20 @@ public class FeatureTests : GameTest
         Launch();
         var hangar = OpenHangar();
         Text T(string name) => hangar.transform.Find("root/" + name).GetComponent<Text>();
-        Browse(hangar, 18);
+        // A swipe across the screen's middle from a ship; inertia carries it on (dx -560: 7 ships on), then it snaps.
+        void Swipe(float dx) { Engine.Drag(540 - dx / 2, 1100, 540 + dx / 2, 1100); Engine.RunSeconds(3); }
+        Swipe(-800); Swipe(-640);
         Assert.Equal("6000", T("btnBuy/value").text);
         Assert.True(Engine.Click("btnBuy"));
         Engine.Frame();
         Assert.Contains(log, l => l.EndsWith("金币不足"));
-        Browse(hangar, 1);
+        Swipe(800); Swipe(560);
         Assert.True(Engine.Click("btnGreat"));
         Away(0);
         Assert.Equal(0, PlayerPrefs.GetInt(Key.HaveShip + 1));
         Away(10_100);
         Assert.Equal(1, PlayerPrefs.GetInt(Key.HaveShip + 1));
-        Browse(hangar, 8);
+        Swipe(-560);
         var sprite = Resources.Load<Sprite>("Images/Ship/Ship8-1").texture;
         Assert.Equal(((sprite.width / 10).ToString(), (sprite.height / 10).ToString()), (T("width").text, T("height").text));
         Assert.Equal(2, Enumerable.Range(0, 3).Count(i => hangar.transform.Find("root/hp" + i).gameObject.activeSelf));

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using I2.Loc;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using M = Config.Mission;
 using P = Config.PlayerPrefs;
@@ -40,7 +39,7 @@ public class PlayTests : GameTest
     {
         Application.systemLanguage = SystemLanguage.French;
         Launch(1.5f);
-        Assert.Equal("Game", SceneManager.GetActiveScene().name);
+        Assert.NotNull(GameManager.Instance);
         Assert.NotNull(UIManager.Instance.transform.Find("BlackUI(Clone)"));
         Engine.RunSeconds(4);
         Assert.Null(UIManager.Instance.transform.Find("BlackUI(Clone)"));

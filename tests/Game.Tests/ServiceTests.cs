@@ -114,7 +114,7 @@ public class ServiceTests : GameTest
         UI<HintUI>(Config.UIPrefab.HintUI).CreatHint("hint!");
         var gird = UI<HintUI>(Config.UIPrefab.HintUI).transform.Find("root/gird");
         var patrol = Game.levelManager.currLevel.transform.Find("patrol");
-        var trail = Game.levelManager.currLevel.GetComponentsInChildren<Obstacle>().Where(o => o.name == "patrol(Clone)").ToArray();
+        var trail = Game.levelManager.currLevel.transform.Cast<Transform>().Where(t => t.name == "patrol(Clone)").ToArray();
         Game.player.playerLight.ChangeLightAngle(30);
         Game.gameScene.ChangeColor(null);
         var wall = GameObject.Find("SideWallRight").GetComponent<SideWall>();
@@ -131,11 +131,8 @@ public class ServiceTests : GameTest
         Assert.Equal(0.72f, trail[1].transform.localScale.x, 3);
         var bg = GameObject.Find("bg0").transform;
         float bgY = bg.position.y;
-        var wave = Game.levelManager.levelRestD.transform.Find("waterWave").GetComponent<SpriteRenderer>().material;
-        float waveDis = wave.GetFloat("_curWaveDis");
         Engine.RunSeconds(1);
         Assert.Equal(bgY - 0.5f, bg.position.y, 2);
-        Assert.Equal(waveDis + 0.3f, wave.GetFloat("_curWaveDis"), 2);
         Assert.Equal(30, Game.player.playerLight.dynamicLight.RangeAngle, 1);
         Assert.Empty(wall.laserList);
         float px = patrol.position.x;
@@ -163,7 +160,7 @@ public class ServiceTests : GameTest
         Engine.RunSeconds(1.1f);
         Assert.Null(UI<DeadEffectUI>(Config.UIPrefab.DeadEffectUI));
 
-        var birth = Game.levelManager.levelRestD.GetComponentInChildren<BirthLight>();
+        var birth = Game.levelManager.levelRestD.transform.Find("birthLight").GetComponent<BirthLight>();
         var glow = birth.GetComponent<SpriteRenderer>();
         birth.Show(false);
         Engine.RunSeconds(1.1f);

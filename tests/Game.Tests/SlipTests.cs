@@ -71,14 +71,16 @@ public class SlipTests : GameTest
         Launch();
         Assert.True(Engine.Click("btnHangar"));
         Engine.RunSeconds(1);
-        HangarUI ui = UI<HangarUI>(Config.UIPrefab.HangarUI);
-        ui.GetComponentInChildren<ScrollRect>().velocity = new Vector2(-2000, 0); // a fling
-        ui.GetComponentInChildren<Scrollbar>().value = 1;
+        Transform root = UI<HangarUI>(Config.UIPrefab.HangarUI).transform.Find("root");
+        var bar = root.Find("Scrollbar").GetComponent<Scrollbar>();
+        bar.value = 17 / 19f;
         Engine.RunSeconds(1);
-        Text[] t = ui.GetComponentsInChildren<Text>();
-        Assert.Equal("13", t.First(x => x.name == "width").text);
-        Assert.Equal("19", t.First(x => x.name == "height").text);
-        Assert.Equal(3, ui.GetComponentsInChildren<Image>().Count(i => i.name.StartsWith("hp")));
+        Engine.Drag(1000, 1100, 100, 1100); // the finger holds the ships past the far right
+        Engine.RunSeconds(2);
+        Assert.Equal(1, bar.value);
+        Assert.Equal("13", root.Find("width").GetComponent<Text>().text);
+        Assert.Equal("19", root.Find("height").GetComponent<Text>().text);
+        Assert.True(root.Find("hp2").gameObject.activeSelf);
     }
 
     [Fact]
