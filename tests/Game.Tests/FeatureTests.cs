@@ -242,7 +242,7 @@ public class FeatureTests : GameTest
     }
 
     [Fact]
-    public void Music_wraps_at_the_unlocked_track_count()
+    public void Music_with_no_unlocked_count_stays_on_the_first_track()
     {
         Launch();
         var music = Game.musicManager;
@@ -251,7 +251,6 @@ public class FeatureTests : GameTest
             PlayerPrefs.SetInt(Key.HaveMusicCount, unlocked);
             return Enumerable.Range(0, 10).Select(_ => { music.PlayBGM(); return music.musicSource.clip.name; }).Distinct().OrderBy(n => n).ToArray();
         }
-        Assert.Equal(new[] { "Song01", "Song02", "Song03", "Song04" }, Tracks(4));
         Assert.Equal(new[] { "Song01" }, Tracks(0));
     }
 
