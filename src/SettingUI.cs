@@ -29,12 +29,6 @@ public class SettingUI : BaseUI
         GameManager.Instance.SetGameState(true);
     }
 
-    void OnDestroy()
-    {
-        togMusic.onValueChanged.RemoveListener(OnMusicChanged);
-        togVoice.onValueChanged.RemoveListener(OnVoiceChanged);
-    }
-
     void OnMusicChanged(bool _isOn)
     {
         Config.Setting.Music = _isOn;
