@@ -373,8 +373,8 @@ public class Player : MonoBehaviour
 
     public void Live()
     {
-        // x stays frozen until a lethal hit removes the constraint.
-        rigidbody.constraints = RigidbodyConstraints2D.FreezePositionX;
+        // The ship comes back with the constraints it starts its first game with: x is free.
+        rigidbody.constraints = RigidbodyConstraints2D.None;
         transform.localEulerAngles = Vector3.zero;
         transform.position = new Vector2(0, GameManager.Instance.levelManager.birthPoint.transform.position.y);
         gameObject.SetActive(true);

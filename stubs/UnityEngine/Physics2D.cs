@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Physics2D (Unity is not here): moves the bodies, then turns overlaps of collider
-// bounds into OnTrigger*2D / OnCollision*2D messages (Enter, Stay, Exit); no collision response.
+// bounds into OnTrigger*2D / OnCollision*2D messages (Enter, Stay, Exit); a body's solid collider is moved out of
+// a solid collider with no body of its own (a wall, an obstacle) and loses its velocity into it.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -50,6 +51,8 @@ namespace UnityEngine
                     if (p.x > s.x || r.x > q.x || p.y > s.y || r.y > q.y) continue;
                     bool first = cols[i].GetInstanceID() < cols[j].GetInstanceID();
                     now.Add(first ? new Contact(cols[i], cols[j], trigger) : new Contact(cols[j], cols[i], trigger));
+                    if (!trigger && a == null) Separate(cols[j], boxes[i]);
+                    else if (!trigger && b == null) Separate(cols[i], boxes[j]);
                 }
             }
 
@@ -64,6 +67,29 @@ namespace UnityEngine
             contacts = now;
             contactSet = nowSet;
             return true;
+        }
+
+        // Out along the axis of least overlap, to the solid's edge (still a touching contact).
+        static void Separate(Collider2D mover, Bounds solid)
+        {
+            Bounds box = mover.bounds;
+            Vector3 p = box.min, q = box.max, r = solid.min, s = solid.max;
+            if (p.x > s.x || r.x > q.x || p.y > s.y || r.y > q.y) return; // already moved out by another solid
+            float dx = box.center.x < solid.center.x ? r.x - q.x : s.x - p.x;
+            float dy = box.center.y < solid.center.y ? r.y - q.y : s.y - p.y;
+            Rigidbody2D rb = mover.attachedRigidbody;
+            Vector3 at = rb.transform.position;
+            Vector2 v = rb.velocity;
+            if (Mathf.Abs(dx) < Mathf.Abs(dy))
+            {
+                rb.transform.position = new Vector3(at.x + dx, at.y, at.z);
+                if (v.x * dx < 0) rb.velocity = new Vector2(0, v.y);
+            }
+            else
+            {
+                rb.transform.position = new Vector3(at.x, at.y + dy, at.z);
+                if (v.y * dy < 0) rb.velocity = new Vector2(v.x, 0);
+            }
         }
 
         // Unity sends no Stay messages when every body of the contact sleeps.

@@ -17,7 +17,7 @@ public class FeatureTests : GameTest
     static BaseUI Rating => UIManager.Instance.GetUI(Config.UIPrefab.GreatUI);
     static string Label(Component c, string path) => c.transform.Find(path).GetComponent<TextMesh>().text;
 
-    static void Touch(Component c) { Ship.position = c.transform.position; Engine.RunFrames(2); }
+    static void Touch(Component c, float dy = 0) { Ship.position = c.transform.position + new Vector3(0, dy); Engine.RunFrames(2); }
     static void TapInvincible() { Engine.Tap(990, 1680); Engine.Frame(); }
 
     static void Away(int ms) { Engine.ApplicationPause(true); Thread.Sleep(ms); Engine.ApplicationPause(false); }
@@ -63,7 +63,7 @@ public class FeatureTests : GameTest
         Engine.Frame();
         Assert.True(Engine.Click("btnAgain"));
         Engine.RunSeconds(2.5f);
-        Touch(Levels.currLevel.transform.Find("obstacle_1"));
+        Touch(Levels.currLevel.transform.Find("obstacle_1"), 0.1f);
         Assert.Equal(1, Game.Hp);
         int gold = Game.Gold;
         Touch(Chest(rest, Box.hp));

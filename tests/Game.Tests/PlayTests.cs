@@ -27,6 +27,7 @@ public class PlayTests : GameTest
         Engine.RunSeconds(6);
     }
 
+    // Just above an obstacle's centre the ship is pushed out on top of it and stays in contact.
     static void Put(Transform t, float dy = 0)
     {
         Ship.transform.position = t.position + new Vector3(0, dy, 0);
@@ -98,15 +99,15 @@ public class PlayTests : GameTest
         PlayerPrefs.SetInt(M.CrossLevelCountDontDead, 3);
         Put(Levels.currLevel.transform.Find("prop_Shield"));
         Assert.True(Active(Ship.transform, "Shield"));
-        Put(Boss.Find("obstacle_0"));
+        Put(Boss.Find("obstacle_0"), 0.1f);
         Assert.False(Active(Ship.transform, "Shield"));
         Assert.Equal(2, Game.Hp);
         Engine.RunSeconds(1.2f);
-        Put(Boss.Find("obstacle_2"));
+        Put(Boss.Find("obstacle_2"), 0.1f);
         Assert.Equal(1, Game.Hp);
         Assert.True(Ship.GetComponent<SpriteRenderer>().color.a < 1); // blinks
         Engine.RunSeconds(1.2f);
-        Put(Boss.Find("patrol"));
+        Put(Boss.Find("patrol"), 0.1f);
         Assert.Equal(0, Game.Hp);
         Assert.True(Game.gameOver);
         Assert.True(IsOpen(U.DeadEffectUI));
@@ -118,7 +119,7 @@ public class PlayTests : GameTest
     public void Job5_play_again_after_falling_out()
     {
         PlayShip(8);
-        Put(Boss.Find("obstacle_0"));
+        Put(Boss.Find("obstacle_0"), 0.1f);
         Assert.Equal(1, Game.Hp);
         Engine.RunSeconds(5);
         Assert.True(Game.gameOver); // fell below the camera
@@ -135,6 +136,11 @@ public class PlayTests : GameTest
         Engine.RunSeconds(1.8f);
         Assert.Equal(Levels.birthPoint.position.y, Ship.transform.position.y);
         Engine.RunSeconds(0.3f);
+        Assert.False(Game.gameOver);
+        // Steers again; a side wall stops it on the field.
+        float Steer(KeyCode key) { for (int i = 0; i < 40; i++) { Engine.PressKey(key); Engine.RunSeconds(0.1f); } return Ship.transform.position.x; }
+        Assert.InRange(Steer(KeyCode.A), -Scenes.HalfWidth, -3);
+        Assert.InRange(Steer(KeyCode.D), 3, Scenes.HalfWidth);
         Assert.False(Game.gameOver);
     }
 
