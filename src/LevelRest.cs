@@ -15,6 +15,8 @@ public class LevelRest : MonoBehaviour
         {
             item.levelRest = this;
             item.Init();
+            // An emptied coin chest opens again, as play again opens it.
+            if (item.treasureBoxType == TreasureBox.TreasureBoxType.goldCoin && !item.GetComponent<Collider2D>().enabled) item.SetLidMoveState(true);
         }
     }
 

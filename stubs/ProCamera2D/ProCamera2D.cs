@@ -29,7 +29,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 
         public List<CameraTarget> CameraTargets = new List<CameraTarget>();
         public bool FollowHorizontal = true;
-        const float HorizontalFollowSmoothness = 0.15f;
+        public float HorizontalFollowSmoothness = 0.15f;
         public float VerticalFollowSmoothness = 0.15f;
 
         // The shake offset put on the camera last frame, taken off again before following.

@@ -75,6 +75,16 @@ public class FeatureTests : GameTest
         Assert.False(countDown.gameObject.activeSelf);
         Touch(Chest(rest, Box.shield));
         Assert.Equal((true, gold + 40), (Ship.Find("Shield").gameObject.activeSelf, Game.Gold));
+        // The coin chest pays once, and again after a boss clear.
+        Touch(Chest(rest, Box.goldCoin));
+        Touch(Chest(rest, Box.goldCoin));
+        Assert.Equal((20, 20), (Levels.goldCoinHp, Levels.goldCoinShield));
+        Touch(Levels.bossLevel.transform.Find("EndLine"), -0.2f);
+        Game.player.rigidbody.velocity = new Vector2(0, 5);
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(2, Levels.currLevelIndex);
+        Touch(Chest(rest, Box.goldCoin));
+        Assert.Equal((40, 40), (Levels.goldCoinHp, Levels.goldCoinShield));
     }
 
     [Fact]

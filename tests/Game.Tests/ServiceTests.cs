@@ -66,7 +66,7 @@ public class ServiceTests : GameTest
         Assert.Equal(-50, Game.player.transform.position.x);
         Engine.RunSeconds(2.5f);
         Assert.Null(GameObject.Find("Level_GoldCoin(Clone)"));
-        Assert.Equal(0, Game.player.transform.position.x);
+        Assert.Equal((0f, 0f), (Game.player.transform.position.x, Camera.main.transform.position.x));
         Assert.True(Mathf.Abs(Game.player.transform.position.y - pos.y) < 1);
         Assert.Equal(gold + 60, Game.Gold);
         Assert.True(Game.player.cameraDead && !Game.player.invincible);
