@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 音效管理者: one-shot sounds on its own AudioSource.
+/// 音效管理者：在自己的AudioSource上播放一次性音效
 /// </summary>
 public class AudioManager : MonoBehaviour
 {
@@ -20,7 +20,7 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 播放一次, unless voice is off.
+    /// 播放一次，音效关闭时不播放
     /// </summary>
     public void PlayShot(AudioClip _clip)
     {

@@ -3,7 +3,7 @@ using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 
 /// <summary>
-/// 摄像机管理者: follow, shake and the letterbox bars.
+/// 摄像机管理者：跟随、抖动和黑边
 /// </summary>
 public class CameraManager : MonoBehaviour
 {
@@ -33,7 +33,7 @@ public class CameraManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 摄像机抖动: a constant shake until turned off.
+    /// 摄像机抖动：持续抖动直到关闭
     /// </summary>
     public void SetCameraShake(bool _enable)
     {
@@ -49,7 +49,7 @@ public class CameraManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 黑边动画: the bars show for cinematicsTime, then go by themselves.
+    /// 黑边动画：显示cinematicsTime秒后自动消失
     /// </summary>
     public void SetCinematics(bool _enable)
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 调试管理者: enabled when the game starts (GameManager.GameStart_CallBack); it does nothing.
+/// 调试管理者：游戏开始时启用（GameManager.GameStart_CallBack），不做任何事
 /// </summary>
 public class DebugManager : MonoBehaviour
 {

@@ -3,8 +3,8 @@ using SonicBloom.Koreo;
 using UnityEngine;
 
 /// <summary>
-/// 游戏场景: scene objects the game reaches through GameManager.Instance.gameScene (key assistants,
-/// camera target, coin stage, invincibility particle) and the music-driven colours.
+/// 游戏场景：通过GameManager.Instance.gameScene访问的场景物体（按键辅助、摄像机目标、金币关、
+/// 无敌粒子）和随音乐变化的颜色
 /// </summary>
 public class GameScene : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class GameScene : MonoBehaviour
     int colorIndex;//当前颜色索引
 
     /// <summary>
-    /// 场景初始化: the current colours go to the level and the music bars.
+    /// 场景初始化：当前颜色交给关卡和音乐条
     /// </summary>
     public void Init()
     {
@@ -51,7 +51,7 @@ public class GameScene : MonoBehaviour
     }
 
     /// <summary>
-    /// 按键辅助闪烁: only with the key-assistant setting on. 0 left, 1 right.
+    /// 按键辅助闪烁：仅在按键辅助设置打开时，0左1右
     /// </summary>
     public void OpenKeyAssistant(int _side)
     {
@@ -77,7 +77,7 @@ public class GameScene : MonoBehaviour
     }
 
     /// <summary>
-    /// 摄像机目标归位: CameraDistance above the ship.
+    /// 摄像机目标归位：飞船上方CameraDistance处
     /// </summary>
     public void ResetCameraTargetPostion()
     {

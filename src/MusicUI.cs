@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 音乐条: spectrum bars whose widths follow the music, shown once the game starts.
+/// 音乐条：宽度随音乐变化的频谱条，游戏开始后显示
 /// </summary>
 public class MusicUI : BaseUI
 {
@@ -43,7 +43,7 @@ public class MusicUI : BaseUI
     }
 
     /// <summary>
-    /// 音乐条颜色: each bar keeps its own alpha.
+    /// 音乐条颜色：每条保留自己的透明度
     /// </summary>
     public void SetColor(Color _color)
     {

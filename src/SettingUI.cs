@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 设置界面: music and voice switches. The game is paused while it is open.
+/// 设置界面：音乐和音效开关，打开时游戏暂停
 /// </summary>
 public class SettingUI : BaseUI
 {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 开始界面: holds the ship. Its "root" is the start panel (a full-screen start button, the hangar
-/// and mission buttons); the ship stays in play after the panel hides.
+/// 开始界面：持有飞船。root是开始面板（全屏开始按钮、机库和任务按钮），
+/// 面板隐藏后飞船留在游戏中
 /// </summary>
 public class StartUI : BaseUI
 {
@@ -17,7 +17,7 @@ public class StartUI : BaseUI
     }
 
     /// <summary>
-    /// 点击开始: the teaching level on the first play, then the game starts.
+    /// 点击开始：第一次玩进入教学关，之后开始游戏
     /// </summary>
     public void OnClickStart()
     {

@@ -66,7 +66,6 @@ public static class UIPrefabs
         var go = Ui(parent, name, x, y, w, h);
         var toggle = go.AddComponent<Toggle>();
         toggle.targetGraphic = go.AddComponent<Image>();
-        toggle.graphic = Graphic<Image>(go.transform, "Checkmark", x, y, w * 0.8f, h * 0.8f);
         return toggle;
     }
 
@@ -138,12 +137,10 @@ public static class UIPrefabs
         var trail = Node(trailPar.transform, "Trail");
         trail.AddComponent<SpriteRenderer>();
         trail.AddComponent<Animator>();
-        var trailParticle = Node(trailPar.transform, "TrailParticle").AddComponent<ParticleSystem>();
-        trailParticle.playOnAwake = false;
+        Node(trailPar.transform, "TrailParticle").AddComponent<ParticleSystem>();
         Node(trailPar.transform, "TrailParticle1").AddComponent<ParticleSystem>();
         Node(ship.transform, "BreathLight").AddComponent<SpriteRenderer>();
         var shieldParticle = Node(ship.transform, "ShieldParticle").AddComponent<ParticleSystem>();
-        shieldParticle.playOnAwake = false;
         shieldParticle.loop = false;
         Node(ship.transform, "Shield").AddComponent<SpriteRenderer>();
         return player;
@@ -184,11 +181,6 @@ public static class UIPrefabs
         ui.gold.text = "0";
         ui.hpImage = Graphic<Image>(root, "hp", 540, 1860, 300, 30);
         ui.energyImage = Graphic<Image>(root, "energy", 540, 1810, 300, 30);
-        foreach (var bar in new[] { ui.hpImage, ui.energyImage })
-        {
-            bar.type = Image.Type.Filled;
-            bar.fillMethod = Image.FillMethod.Horizontal;
-        }
         ui.togInvincible = Tog(root, "togInvincible", 990, 1680, 120, 120);
         ui.togInvincible.onValueChanged.AddPersistentListener(ui, "OnClickInvincible");
         var share = Btn(root, "btnShare", 990, 1540, 120, 120, ui, "OnClickShare");
@@ -281,7 +273,6 @@ public static class UIPrefabs
         var view = Ui(root, "ScrollView", 540, y, 1080, 400);
         view.AddComponent<Image>().color = new Color(0, 0, 0, 0); // catches swipes between the ships
         var scrollRect = view.AddComponent<ScrollRect>();
-        scrollRect.vertical = false;
         var content = (RectTransform)Ui(scrollRect.transform, "Content", 0, y, 1080 + step * (LevelPrefabs.ShipCount - 1), 300).transform;
         content.pivot = new Vector2(0, 0.5f);
         content.position = new Vector3(0, y, 0);

@@ -22,7 +22,6 @@ namespace DG.Tweening
     {
         static readonly List<Tween> tweens = new List<Tween>();
         static bool hooked;
-        static int lastFrame = -1;
 
         internal static T Add<T>(T tween) where T : Tween
         {
@@ -42,14 +41,10 @@ namespace DG.Tweening
         {
             tweens.Clear();
             hooked = false;
-            lastFrame = -1;
         }
 
         static void Update()
         {
-            // A second registration (if the engine kept the old hook) must not advance tweens twice.
-            if (lastFrame == Time.frameCount) return;
-            lastFrame = Time.frameCount;
             float dt = Time.deltaTime;
             foreach (Tween t in tweens.ToArray())
             {
@@ -61,17 +56,7 @@ namespace DG.Tweening
                     tweens.Remove(t);
                     continue;
                 }
-                try
-                {
-                    t.Step(dt);
-                }
-                catch
-                {
-                    // The failing tween is dropped; the error goes on to the host like the engine's own.
-                    t.killed = true;
-                    tweens.Remove(t);
-                    throw;
-                }
+                t.Step(dt);
             }
         }
 

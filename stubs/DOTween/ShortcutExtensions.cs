@@ -76,7 +76,7 @@ namespace DG.Tweening
             return d > 180f ? d - 360f : d;
         }
 
-        // Moves along the current position followed by the path's points, at constant speed.
+        // Moves along a Catmull-Rom curve through the current position and the path's points, at constant speed.
         public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
             PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
             => Make(target, duration, () =>
@@ -87,7 +87,6 @@ namespace DG.Tweening
                 int steps = Math.Max(resolution, 1);
                 for (int i = 0; i + 1 < pts.Count; i++)
                 {
-                    if (pathType == PathType.Linear) { line.Add(pts[i + 1]); continue; }
                     Vector3 p0 = i > 0 ? pts[i - 1] : pts[0] + (pts[0] - pts[1]);
                     Vector3 p3 = i + 2 < pts.Count ? pts[i + 2] : pts[i + 1] + (pts[i + 1] - pts[i]);
                     for (int k = 1; k <= steps; k++) line.Add(CatmullRom(p0, pts[i], pts[i + 1], p3, (float)k / steps));

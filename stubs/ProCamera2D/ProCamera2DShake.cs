@@ -1,6 +1,6 @@
 // Stand-in for ProCamera2D's shake extension (Com.LuisPedroFonseca.ProCamera2D.ProCamera2DShake):
 // each shake offsets the camera by a random, decaying offset for its duration; a constant shake
-// jitters it until stopped (ProCamera2D puts the offset on the camera).
+// jitters it until stopped, at once (ProCamera2D puts the offset on the camera).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -43,7 +43,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 
         List<ActiveShake> shakes = new List<ActiveShake>();
         ConstantShakePreset constant;
-        float constantFade = 1, constantFadeSpeed;
         internal Vector3 offset;
         [NonSerialized] System.Random random;
 
@@ -74,15 +73,11 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         public void ConstantShake(ConstantShakePreset preset)
         {
             constant = preset;
-            constantFade = 1;
-            constantFadeSpeed = 0;
         }
 
-        // The constant shake fades out over the duration.
         public void StopConstantShaking(float duration = 0.3f)
         {
-            if (duration <= 0) constant = null;
-            else constantFadeSpeed = 1 / duration;
+            constant = null;
         }
 
         // Each shake turns its direction about half a turn (give or take its randomness) vibrato
@@ -111,17 +106,9 @@ namespace Com.LuisPedroFonseca.ProCamera2D
             }
             if (constant != null)
             {
-                constantFade -= constantFadeSpeed * Time.deltaTime;
-                if (constantFade <= 0)
-                {
-                    constant = null;
-                }
-                else
-                {
-                    // A new random point within the intensity each frame.
-                    x += (float)(random.NextDouble() * 2 - 1) * constant.Intensity * constantFade;
-                    y += (float)(random.NextDouble() * 2 - 1) * constant.Intensity * constantFade;
-                }
+                // A new random point within the intensity each frame.
+                x += (float)(random.NextDouble() * 2 - 1) * constant.Intensity;
+                y += (float)(random.NextDouble() * 2 - 1) * constant.Intensity;
             }
             offset = new Vector3(x, y, 0);
         }

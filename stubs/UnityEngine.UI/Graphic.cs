@@ -13,7 +13,7 @@ namespace UnityEngine.UI
         public virtual Color color { get => m_Color; set => m_Color = value; }
         public virtual bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
         // Without one set, a Graphic gets a plain material of its own (Unity hands out its default UI material).
-        public virtual Material material { get => m_Material ??= new Material(); set => m_Material = value; }
+        public virtual Material material => m_Material ??= new Material();
         public RectTransform rectTransform => transform as RectTransform;
     }
 

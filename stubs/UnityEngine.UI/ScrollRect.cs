@@ -17,7 +17,6 @@ namespace UnityEngine.UI
         RectTransform m_Content;
         Scrollbar m_HorizontalScrollbar;
 
-        public bool vertical = true;
         public Vector2 velocity;
 
         public RectTransform content { get => m_Content; set => m_Content = value; }
@@ -84,26 +83,13 @@ namespace UnityEngine.UI
 
         void SetHorizontalNormalizedPosition(float value) => SetNormalizedPosition(value);
 
-        // The content's screen extent in x: its rect, or when its width is 0, the extent of its
-        // children (their positions and sizes).
+        // The content's screen extent in x: its rect.
         void ContentExtent(out float min, out float size)
         {
             Vector3 p = m_Content.position, s = m_Content.lossyScale;
             Rect r = m_Content.rect;
-            float lo = r.xMin, hi = r.xMax;
-            if (hi - lo <= 0 && m_Content.childCount > 0)
-            {
-                lo = float.MaxValue; hi = float.MinValue;
-                for (int i = 0; i < m_Content.childCount; i++)
-                {
-                    Transform c = m_Content.GetChild(i);
-                    Rect cr = c is RectTransform crt ? crt.rect : new Rect(0, 0, 0, 0);
-                    lo = Math.Min(lo, c.localPosition.x + cr.xMin);
-                    hi = Math.Max(hi, c.localPosition.x + cr.xMax);
-                }
-            }
-            min = p.x + lo * s.x;
-            size = (hi - lo) * s.x;
+            min = p.x + r.xMin * s.x;
+            size = r.width * s.x;
         }
 
         void ViewExtent(out float min, out float size)
@@ -118,9 +104,7 @@ namespace UnityEngine.UI
             if (m_Content == null) return 0;
             ContentExtent(out float cMin, out float cSize);
             ViewExtent(out float vMin, out float vSize);
-            float hidden = cSize - vSize;
-            if (hidden <= 0.0001f) return vMin > cMin + 0.001f ? 1 : 0;
-            return (vMin - cMin) / hidden;
+            return (vMin - cMin) / (cSize - vSize);
         }
 
         void SetNormalizedPosition(float value)

@@ -11,7 +11,7 @@ namespace UnityEngine.UI
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
         public Graphic targetGraphic { get => m_TargetGraphic; set => m_TargetGraphic = value; }
-        public Image image { get => m_TargetGraphic as Image; set => m_TargetGraphic = value; }
+        public Image image => m_TargetGraphic as Image;
         public ColorBlock colors { get => m_Colors; set => m_Colors = value; }
 
         public virtual bool IsInteractable() => m_Interactable;

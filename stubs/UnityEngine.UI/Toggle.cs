@@ -11,7 +11,6 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
 
         bool m_IsOn;
-        public Graphic graphic;
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         public bool isOn { get => m_IsOn; set => Set(value); }

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute;
-        public bool playOnAwake = true;
         [NonSerialized] bool playing;
         [NonSerialized] float startTime, oneShotEnd;
 

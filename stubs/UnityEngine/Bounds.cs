@@ -12,10 +12,7 @@ namespace UnityEngine
             this.size = size;
         }
 
-        public Vector3 extents => new Vector3(size.x / 2, size.y / 2, size.z / 2);
         public Vector3 min => new Vector3(center.x - size.x / 2, center.y - size.y / 2, center.z - size.z / 2);
         public Vector3 max => new Vector3(center.x + size.x / 2, center.y + size.y / 2, center.z + size.z / 2);
-
-        public override string ToString() => $"Center: {center}, Extents: {extents}";
     }
 }

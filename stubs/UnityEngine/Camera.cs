@@ -4,7 +4,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         const float nearClipPlane = 0.3f;
 

@@ -62,19 +62,11 @@ namespace UnityEngine
         }
         public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.SendMessage(this, methodName, value);
 
-        // Active objects of the loaded scenes only; "a/b" is a path below an object named "a"
-        // ("/a/b": "a" is a root).
+        // Active objects of the loaded scenes only, by name.
         public static GameObject Find(string name)
         {
-            string[] parts = name.TrimStart('/').Split('/', 2);
             foreach (GameObject g in Engine.objects.ToArray())
-            {
-                if (g.destroyed || g.name != parts[0] || !g.activeInHierarchy) continue;
-                if (parts.Length == 1) return g;
-                if (name.StartsWith("/") && g.transform.parent_ != null) continue;
-                Transform t = g.transform.Find(parts[1]);
-                if (t != null && t.go.activeInHierarchy) return t.go;
-            }
+                if (!g.destroyed && g.name == name && g.activeInHierarchy) return g;
             return null;
         }
     }

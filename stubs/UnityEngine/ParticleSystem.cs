@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public Color startColor = Color.white;
         public bool loop = true;
-        public bool playOnAwake = true;
 
         public void Play(bool withChildren = true) { }
 

@@ -15,16 +15,12 @@ namespace UnityEngine
 
     public struct Ray
     {
-        Vector3 dir;
         public Vector3 origin;
 
         public Ray(Vector3 origin, Vector3 direction)
         {
             this.origin = origin;
-            dir = direction.normalized;
         }
-
-        public override string ToString() => $"Origin: {origin}, Dir: {dir}";
     }
 
     public struct RaycastHit

@@ -22,11 +22,6 @@ namespace UnityEngine
                 }
                 return sharedMaterial;
             }
-            set
-            {
-                sharedMaterial = value;
-                ownMaterial = true;
-            }
         }
     }
 

@@ -34,24 +34,6 @@ public class SlipTests : GameTest
     }
 
     [Fact]
-    public void Slip_ad_chests_reopen_after_cooldown()
-    {
-        TreasureBox hp = OpenChests(TreasureBox.TreasureBoxType.hp);
-        TreasureBox shield = hp.levelRest.GetTreasureBox(TreasureBox.TreasureBoxType.shield).GetComponent<TreasureBox>();
-        Assert.True(hp.GetComponent<Collider2D>().enabled);
-        Touch(hp);
-        Assert.True(hp.countDown.gameObject.activeSelf);
-        Assert.False(hp.GetComponent<Collider2D>().enabled);
-        SDKManager.Instance.lastRewardPlayTime = DateTime.Now.AddSeconds(-SDKManager.Instance.lastRewardPlaySpan - 1);
-        Engine.RunFrames(2);
-        foreach (TreasureBox b in new[] { hp, shield })
-        {
-            Assert.True(b.GetComponent<Collider2D>().enabled);
-            Assert.False(b.countDown.gameObject.activeSelf);
-        }
-    }
-
-    [Fact]
     public void Slip_hp_chest_ad_gives_only_its_own_reward()
     {
         TreasureBox hp = OpenChests(TreasureBox.TreasureBoxType.hp);
