@@ -47,8 +47,7 @@ namespace UnityEngine
                     if (a == null && b == null) continue;
                     if (a != null && ReferenceEquals(a, b)) continue;
                     bool trigger = cols[i].isTrigger || cols[j].isTrigger;
-                    Vector3 p = boxes[i].min, q = boxes[i].max, r = boxes[j].min, s = boxes[j].max;
-                    if (p.x > s.x || r.x > q.x || p.y > s.y || r.y > q.y) continue;
+                    if (!Overlap(boxes[i], boxes[j])) continue;
                     bool first = cols[i].GetInstanceID() < cols[j].GetInstanceID();
                     now.Add(first ? new Contact(cols[i], cols[j], trigger) : new Contact(cols[j], cols[i], trigger));
                     if (!trigger && a == null) Separate(cols[j], boxes[i]);
@@ -73,8 +72,8 @@ namespace UnityEngine
         static void Separate(Collider2D mover, Bounds solid)
         {
             Bounds box = mover.bounds;
+            if (!Overlap(box, solid)) return; // already moved out by another solid
             Vector3 p = box.min, q = box.max, r = solid.min, s = solid.max;
-            if (p.x > s.x || r.x > q.x || p.y > s.y || r.y > q.y) return; // already moved out by another solid
             float dx = box.center.x < solid.center.x ? r.x - q.x : s.x - p.x;
             float dy = box.center.y < solid.center.y ? r.y - q.y : s.y - p.y;
             Rigidbody2D rb = mover.attachedRigidbody;
@@ -90,6 +89,13 @@ namespace UnityEngine
                 rb.transform.position = new Vector3(at.x, at.y + dy, at.z);
                 if (v.y * dy < 0) rb.velocity = new Vector2(v.x, 0);
             }
+        }
+
+        // Touching edges count as overlapping.
+        static bool Overlap(Bounds a, Bounds b)
+        {
+            Vector3 p = a.min, q = a.max, r = b.min, s = b.max;
+            return !(p.x > s.x || r.x > q.x || p.y > s.y || r.y > q.y);
         }
 
         // Unity sends no Stay messages when every body of the contact sleeps.
