@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Physics2D (Unity is not here): moves the bodies, then turns overlaps of collider
-// bounds into OnTrigger*2D / OnCollision*2D messages (Enter, Stay, Exit); a body's solid collider is moved out of
-// a solid collider with no body of its own (a wall, an obstacle) and loses its velocity into it.
+// bounds into OnTrigger*2D / OnCollision*2D messages (Enter, Stay, Exit), a contact lasting while the bounds are
+// apart by no more than two default contact offsets; a body's solid collider is moved out of a solid collider with
+// no body of its own (a wall, an obstacle) and loses its velocity into it.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -9,6 +10,9 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
+
+        // Unity's default contact offset is 0.01 per collider; a pair within both stays in contact.
+        const float ContactGap = 0.02f;
 
         readonly record struct Contact(Collider2D A, Collider2D B, bool Trigger);
 
@@ -47,7 +51,7 @@ namespace UnityEngine
                     if (a == null && b == null) continue;
                     if (a != null && ReferenceEquals(a, b)) continue;
                     bool trigger = cols[i].isTrigger || cols[j].isTrigger;
-                    if (!Overlap(boxes[i], boxes[j])) continue;
+                    if (!Overlap(boxes[i], boxes[j], ContactGap)) continue;
                     bool first = cols[i].GetInstanceID() < cols[j].GetInstanceID();
                     now.Add(first ? new Contact(cols[i], cols[j], trigger) : new Contact(cols[j], cols[i], trigger));
                     if (!trigger && a == null) Separate(cols[j], boxes[i]);
@@ -91,11 +95,11 @@ namespace UnityEngine
             }
         }
 
-        // Touching edges count as overlapping.
-        static bool Overlap(Bounds a, Bounds b)
+        // Touching edges, or edges apart by no more than gap, count as overlapping.
+        static bool Overlap(Bounds a, Bounds b, float gap = 0)
         {
             Vector3 p = a.min, q = a.max, r = b.min, s = b.max;
-            return !(p.x > s.x || r.x > q.x || p.y > s.y || r.y > q.y);
+            return !(p.x > s.x + gap || r.x > q.x + gap || p.y > s.y + gap || r.y > q.y + gap);
         }
 
         // Unity sends no Stay messages when every body of the contact sleeps.

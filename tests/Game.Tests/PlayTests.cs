@@ -102,13 +102,15 @@ public class PlayTests : GameTest
         Put(Boss.Find("obstacle_0"), 0.1f);
         Assert.False(Active(Ship.transform, "Shield"));
         Assert.Equal(2, Game.Hp);
-        Engine.RunSeconds(1.2f);
-        Put(Boss.Find("obstacle_2"), 0.1f);
+        // Taps fly it up off this bar, past the blink; with no more input it flies on into the underside of the
+        // bar above, and taps then keep it pressed there.
+        int Taps(int n) { for (int i = 0; i < n; i++) { Engine.PressKey(i % 2 == 0 ? KeyCode.A : KeyCode.D); Engine.RunSeconds(0.1f); } return Game.Hp; }
+        Assert.Equal(2, Taps(13));
+        Engine.RunSeconds(0.5f);
         Assert.Equal(1, Game.Hp);
         Assert.True(Ship.GetComponent<SpriteRenderer>().color.a < 1); // blinks
-        Engine.RunSeconds(1.2f);
-        Put(Boss.Find("patrol"), 0.1f);
-        Assert.Equal(0, Game.Hp);
+        Assert.Equal(1, Taps(6));
+        Assert.Equal(0, Taps(6));
         Assert.True(Game.gameOver);
         Assert.True(IsOpen(U.DeadEffectUI));
         Assert.True(Active(UI<GameUI>(U.GameUI).transform, "hideUI"));
