@@ -17,7 +17,6 @@ public class FeatureTests : GameTest
     static BaseUI Rating => UIManager.Instance.GetUI(Config.UIPrefab.GreatUI);
     static string Label(Component c, string path) => c.transform.Find(path).GetComponent<TextMesh>().text;
 
-    static void Touch(Component c, float dy = 0) { Ship.position = c.transform.position + new Vector3(0, dy); Engine.RunFrames(2); }
     static void TapInvincible() { Engine.Tap(990, 1680); Engine.Frame(); }
 
     static void Away(int ms) { Engine.ApplicationPause(true); Thread.Sleep(ms); Engine.ApplicationPause(false); }

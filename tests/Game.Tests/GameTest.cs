@@ -48,6 +48,13 @@ public abstract class GameTest : IDisposable
 
     protected static T UI<T>(string path) => UIManager.Instance.GetUI<T>(path);
 
+    /// <summary>Puts the ship on c (dy above it) for two frames.</summary>
+    protected static void Touch(Component c, float dy = 0)
+    {
+        Game.player.transform.position = c.transform.position + new Vector3(0, dy);
+        Engine.RunFrames(2);
+    }
+
     /// <summary>Launches again on the same data folder, as a player reopening the app.</summary>
     protected void Relaunch(float seconds = 5)
     {

@@ -30,9 +30,8 @@ public class PlayTests : GameTest
     // Just above an obstacle's centre the ship is pushed out on top of it and stays in contact.
     static void Put(Transform t, float dy = 0)
     {
-        Ship.transform.position = t.position + new Vector3(0, dy, 0);
         Ship.rigidbody.velocity = Vector2.zero;
-        Engine.RunFrames(2);
+        Touch(t, dy);
     }
 
     [Fact]

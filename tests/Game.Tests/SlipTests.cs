@@ -17,12 +17,6 @@ public class SlipTests : GameTest
         return Game.levelManager.levelRestD.GetComponent<LevelRest>().GetTreasureBox(type).GetComponent<TreasureBox>();
     }
 
-    protected void Touch(TreasureBox box)
-    {
-        Game.player.transform.position = box.transform.position;
-        Engine.RunFrames(2);
-    }
-
     [Fact]
     public void Slip_water_wave_grows_with_time()
     {
