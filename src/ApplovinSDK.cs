@@ -63,6 +63,7 @@ public class ApplovinSDK : MonoBehaviour
         }
         else if (ev.Contains("LOADREWARDEDFAILED"))
         {
+            AppLovin.LoadRewardedInterstitial();
         }
         else if (ev.Contains("HIDDENREWARDED"))
         {
@@ -81,6 +82,7 @@ public class ApplovinSDK : MonoBehaviour
         }
         else if (string.Equals(ev, "LOADINTERFAILED"))
         {
+            AppLovin.PreloadInterstitial();
         }
         else if (ev.Contains("OPENEDFULLSCREEN"))
         {

@@ -70,8 +70,6 @@ public class BaseUI : MonoBehaviour
         {
             if (_destroy)
             {
-                // Only this branch unregisters from UIManager. The animated branches destroy the
-                // object without calling RemoveUI.
                 UIManager.Instance.RemoveUI(this);
                 Destroy(gameObject);
             }
@@ -86,11 +84,14 @@ public class BaseUI : MonoBehaviour
             {
                 if (_destroy)
                 {
+                    UIManager.Instance.RemoveUI(this);
                     Destroy(gameObject);
                 }
                 else
                 {
                     gameObject.SetActive(false);
+                    // The root goes back to the centre so the next Show without a move is on screen.
+                    root.position = new Vector3(Screen.width / 2, Screen.height / 2);
                 }
             };
         }
@@ -100,11 +101,13 @@ public class BaseUI : MonoBehaviour
             {
                 if (_destroy)
                 {
+                    UIManager.Instance.RemoveUI(this);
                     Destroy(gameObject);
                 }
                 else
                 {
                     gameObject.SetActive(false);
+                    root.position = new Vector3(Screen.width / 2, Screen.height / 2);
                 }
             }; ;
         }
@@ -114,6 +117,7 @@ public class BaseUI : MonoBehaviour
             {
                 if (_destroy)
                 {
+                    UIManager.Instance.RemoveUI(this);
                     Destroy(gameObject);
                 }
                 else

@@ -72,6 +72,8 @@ public class GameManager : MonoBehaviour
 
     public void LoadData()
     {
+        // The field first, so the setter sees no gain to count as today's coins; it still shows them.
+        gold = PlayerPrefs.GetInt(Config.PlayerPrefs.Gold);
         Gold = PlayerPrefs.GetInt(Config.PlayerPrefs.Gold);
     }
 

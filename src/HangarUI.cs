@@ -62,8 +62,9 @@ public class HangarUI : BaseUI {
     }
 
     void Init () {
-        // Stops one short of the last ship, so the last entry's frame sprite is never set here.
-        for (int i = 0; i < shipArr.Length - 1; i++) {
+        // The saved selection is read first, so its frame is the highlighted one.
+        selectShipIndex = PlayerPrefs.GetInt (Config.PlayerPrefs.SelectShipIndex);
+        for (int i = 0; i < shipArr.Length; i++) {
             if (i == selectShipIndex) {
                 shipArr[i].transform.Find ("frame").GetComponent<Image> ().sprite = Resources.Load<Sprite> ("Images/UI/Setting Rank/机场选机边框 1");
             }

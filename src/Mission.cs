@@ -64,9 +64,13 @@ public class Mission : MonoBehaviour {
         if (missionType == MissionType.ShareType) {
             PlayerPrefs.SetString(Config.Mission.LastShareDate, System.DateTime.Now.ToString());
         }
-        // The entry is removed before fading so a Refresh that runs meanwhile won't destroy this
-        // row twice.
-        UIManager.Instance.GetUI<MissionUI> (Config.UIPrefab.MissionUI).dic_mission.Remove (missionType);
+        // A claim at the cap (2 or 10) is the last one: -1 retires the mission, as for the random one.
+        if (missionType == MissionType.CrossLevelDontDeadType && PlayerPrefs.GetInt (Config.Mission.CrossLevelDontDeadTypeIndex) == 2) {
+            PlayerPrefs.SetInt (Config.Mission.CrossLevelDontDeadTypeIndex, -1);
+        }
+        if (missionType == MissionType.PlayerLevelType && PlayerPrefs.GetInt (Config.Mission.PlayerLevelTypeIndex) == 10) {
+            PlayerPrefs.SetInt (Config.Mission.PlayerLevelTypeIndex, -1);
+        }
         messionText.DOFade (0, 0.5f).SetDelay (1f);
         txtMoney.DOFade (0, 0.5f).SetDelay (1f);
         btMession.image.DOFade (0, 0.5f).SetDelay (1f);
@@ -84,12 +88,16 @@ public class Mission : MonoBehaviour {
     }
 
     public void OnClickReceiveReward () {
-        // A new ColorBlock leaves every colour except disabled at zero, so the disabled button
-        // stays white.
+        // A new ColorBlock leaves every colour except disabled at zero; with the multiplier at 1
+        // the disabled button stays white.
         ColorBlock _cb = new ColorBlock ();
         _cb.disabledColor = Color.white;
+        _cb.colorMultiplier = 1;
         btMession.colors = _cb;
         btMession.interactable = false;
+        // The entry is removed at the claim so a Refresh that runs meanwhile won't destroy this row
+        // before it pays.
+        UIManager.Instance.GetUI<MissionUI> (Config.UIPrefab.MissionUI).dic_mission.Remove (missionType);
         StartCoroutine (ReceiveReward ());
     }
 

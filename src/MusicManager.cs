@@ -71,6 +71,8 @@ public class MusicManager : MonoBehaviour
         eventID = audioClipArr[bgmIndex] + "Track";//设置对应的事件名
         musicSource.Play();//开始播放
                            //Koreographer改变颜色
+        // Unregistered first, so a track played again calls it once per event.
+        Koreographer.Instance.UnregisterForEvents(eventID, GameManager.Instance.gameScene.ChangeColor);
         Koreographer.Instance.RegisterForEvents(eventID, GameManager.Instance.gameScene.ChangeColor);
         if (playBGM != null)
         {
@@ -123,6 +125,8 @@ public class MusicManager : MonoBehaviour
                 audioVisualization.lineLeft.gameObject.SetActive(lineEnable);
                 audioVisualization.lineRight.gameObject.SetActive(lineEnable);
             }
+            // Alpha stops at 0, so the lines fade in at once when shown again.
+            if (audioVisualization.lineLeft.startColor.a <= 0) return;
             audioVisualization.lineLeft.startColor -= new Color(0, 0, 0, Time.deltaTime);
             audioVisualization.lineLeft.endColor -= new Color(0, 0, 0, Time.deltaTime);
             audioVisualization.lineRight.startColor -= new Color(0, 0, 0, Time.deltaTime);

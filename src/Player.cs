@@ -158,11 +158,11 @@ public class Player : MonoBehaviour
         shield.transform.RotateAround(transform.position, new Vector3(0, 0, 1), -Time.deltaTime * 50);
         if (HeadLight && dynamicLight.LightColor.a < 1)
         {
-            dynamicLight.LightColor += new Color(0, 0, Time.deltaTime);
+            dynamicLight.LightColor += new Color(0, 0, 0, Time.deltaTime);
         }
         else if (!HeadLight && dynamicLight.LightColor.a > 0)
         {
-            dynamicLight.LightColor -= new Color(0, 0, Time.deltaTime);
+            dynamicLight.LightColor -= new Color(0, 0, 0, Time.deltaTime);
         }
     }
 
@@ -179,7 +179,8 @@ public class Player : MonoBehaviour
                 GameManager.Instance.GameOver();
             }
 
-            if (transform.position.x > Screen.width / 2 || transform.position.x < -Screen.width / 2)
+            // Off either side of the view, in screen pixels.
+            if (Camera.main.WorldToScreenPoint(transform.position).x > Screen.width || Camera.main.WorldToScreenPoint(transform.position).x < 0)
             {
                 GameManager.Instance.GameOver();
             }
@@ -271,7 +272,7 @@ public class Player : MonoBehaviour
         // blink.
         if (collision.collider.tag == Config.Tag.obstacle && !GameManager.Instance.gameOver)
         {
-            Hurt();
+            Hurt(collision.collider.gameObject);
         }
     }
 
@@ -279,7 +280,7 @@ public class Player : MonoBehaviour
     {
         if (collision.tag == Config.Tag.obstacle && !GameManager.Instance.gameOver)
         {
-            Hurt();
+            Hurt(collision.gameObject);
         }
     }
 
@@ -295,11 +296,12 @@ public class Player : MonoBehaviour
         };
     }
 
-    public void Hurt()
+    public void Hurt(GameObject _obstacle)
     {
         if (invincible || DebugModel || blink)
             return;
-        if (GetComponent<Obstacle>() != null && GetComponent<Obstacle>().touchBreak)
+        // An obstacle that breaks on touch does not hurt.
+        if (_obstacle.GetComponent<Obstacle>() != null && _obstacle.GetComponent<Obstacle>().touchBreak)
             return;
         // A shield absorbs exactly one hit and costs no HP.
         if (haveShield)

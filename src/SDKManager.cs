@@ -92,11 +92,15 @@ public class SDKManager : MonoBehaviour
         GameObject share = Instantiate(Resources.Load<GameObject>(Config.Path.Share));
         // Waits until the share overlay has rendered before capturing the screen.
         yield return new WaitForEndOfFrame();
-        ScreenCapture.CaptureScreenshot("share.png");
-        ShareContent content = new ShareContent();
         // The screenshot is read from persistentDataPath, where Unity writes a relative screenshot
-        // name on mobile.
-        content.SetImagePath(Application.persistentDataPath + "/" + "share.png");
+        // name on mobile. It is written after a later frame renders, so the last one is deleted
+        // and the new one waited for, with the overlay still shown.
+        string path = Application.persistentDataPath + "/" + "share.png";
+        System.IO.File.Delete(path);
+        ScreenCapture.CaptureScreenshot("share.png");
+        while (!System.IO.File.Exists(path)) yield return null;
+        ShareContent content = new ShareContent();
+        content.SetImagePath(path);
         content.SetShareType(ContentType.Image);
         shareSDK.ShowPlatformList(null, content, 100, 100);
         // The overlay is removed only after the platform list has been requested.

@@ -321,6 +321,7 @@ public class TreasureBox : MonoBehaviour
 
             for (int i = 0; i < 4; i++)
             {
+                tweens[i]?.Kill();
                 tweens[i] = lidArr[i].DOLocalMove(lidInitPosArr[i], 1).SetEase(Ease.OutCirc).SetAutoKill(false);
             }
             // Uses the last lid's tween only, since all lids move for the same 1 s; the background
@@ -343,16 +344,18 @@ public class TreasureBox : MonoBehaviour
     private IEnumerator LidMove()
     {
         // Each cycle takes 2 s: the lids open for 1 s, then close for 1 s. The tweens are not
-        // auto-killed, so they can be reused.
+        // auto-killed, so each one is killed when the next one takes its place.
         while (boxOpen)
         {
             for (int i = 0; i < 4; i++)
             {
+                tweens[i]?.Kill();
                 tweens[i] = lidArr[i].DOLocalMove(lidPosArr[i], 1).SetEase(Ease.OutCirc).SetAutoKill(false);
             }
             yield return new WaitForSeconds(1);
             for (int i = 0; i < 4; i++)
             {
+                tweens[i]?.Kill();
                 tweens[i] = lidArr[i].DOLocalMove(lidInitPosArr[i], 1).SetEase(Ease.OutCirc).SetAutoKill(false);
             }
             yield return new WaitForSeconds(1);

@@ -40,6 +40,10 @@ public class WaterWave : MonoBehaviour
 		{
 			_Material = GetComponent<Image>().material;
 		}
+		else     // on a camera: the material set in the Inspector
+		{
+			_Material = material;
+		}
 		//把参数传递给材质
 		_Material.SetFloat("_distanceFactor", distanceFactor);
 		_Material.SetFloat("_timeFactor", timeFactor);
@@ -71,6 +75,8 @@ public class WaterWave : MonoBehaviour
 		_Material.SetFloat("_totalFactor", totalFactor);
 		_Material.SetFloat("_waveWidth", waveWidth);
 		_Material.SetFloat("_curWaveDis", curWaveDis);
+		// The camera's image goes through the wave material to the screen.
+		Graphics.Blit(source, destination, _Material);
 	}
 
 	void OnEnable()

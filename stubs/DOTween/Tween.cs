@@ -1,5 +1,5 @@
 // Stand-in for the DOTween plugin (DG.Tweening): Tween/Tweener, their settings (SetEase, SetDelay,
-// SetLoops, SetAutoKill) and the onComplete/onKill callbacks.
+// SetLoops, SetAutoKill), Kill and the onComplete/onKill callbacks.
 using System;
 
 namespace DG.Tweening
@@ -64,7 +64,7 @@ namespace DG.Tweening
             if (autoKill) Kill();
         }
 
-        void Kill()
+        internal void Kill()
         {
             if (killed) return;
             killed = true;
@@ -81,6 +81,11 @@ namespace DG.Tweening
             this.duration = duration;
             this.startup = startup;
         }
+    }
+
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t) => t.Kill();
     }
 
     public static class TweenSettingsExtensions

@@ -47,6 +47,11 @@ namespace SonicBloom.Koreo
             list.Add(callback);
         }
 
+        public void UnregisterForEvents(string eventID, KoreographyEventCallback callback)
+        {
+            if (callbacks.TryGetValue(eventID, out List<KoreographyEventCallback> list)) list.RemoveAll(cb => cb == callback);
+        }
+
         // Host side: an event with this ID happens now.
         public void SendEvent(string eventID)
         {

@@ -7,5 +7,6 @@ namespace UnityEngine.UI
     public struct ColorBlock
     {
         public Color disabledColor;
+        public float colorMultiplier;
     }
 }

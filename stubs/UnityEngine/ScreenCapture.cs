@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.ScreenCapture (Unity is not here): nothing is drawn, so the capture is a blank grey
-// PNG of the screen's size, written at once (relative paths go under Engine.DataPath).
+// PNG of the screen's size, written not at once but by the frame loop's next pass over its hooks, as Unity
+// writes it after a frame renders (relative paths go under Engine.DataPath).
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 
@@ -7,9 +9,23 @@ namespace UnityEngine
 {
     public static class ScreenCapture
     {
+        static readonly List<string> pending = new List<string>();
+
         public static void CaptureScreenshot(string filename, int superSize = 1)
         {
-            string path = Path.IsPathRooted(filename) ? filename : Path.Combine(Engine.DataPath, filename);
+            pending.Add(Path.IsPathRooted(filename) ? filename : Path.Combine(Engine.DataPath, filename));
+            Engine.AddFrameHook(WritePending);
+            Engine.AddResetHook(pending.Clear);
+        }
+
+        static void WritePending()
+        {
+            foreach (string path in pending.ToArray()) Write(path);
+            pending.Clear();
+        }
+
+        static void Write(string path)
+        {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
             int w = Screen.width, h = Screen.height;
             var raw = new MemoryStream();

@@ -41,6 +41,11 @@ public class FeatureTests : GameTest
         Engine.RunFrames(58);
         Assert.Equal((false, Game.maxHp), (block.gameObject.activeSelf, Game.Hp));
         Assert.Equal(energy - 0.5f, Game.Energy, 2);
+        TapInvincible();
+        ship.rigidbody.velocity = Vector2.zero;
+        Touch(Levels.currLevel.transform.Find("obstacle_2"), 0.1f); // it breaks on touch: no harm
+        Assert.Equal((false, false, Game.maxHp), (ship.invincible, Game.gameOver, Game.Hp));
+        TapInvincible();
         Engine.RunSeconds(4);
         Assert.False(ship.invincible || Game.gameUI.togInvincible.isOn);
         Assert.Equal(0, Game.Energy);
@@ -248,6 +253,27 @@ public class FeatureTests : GameTest
         Assert.Equal(new[] { 100, 200, 100, 600, 100, 50 }, new[] {
             pay(M.CrossLevelDontDeadType, 0), pay(M.CrossLevelDontDeadType, 2), pay(M.PlayerLevelType, 0),
             pay(M.PlayerLevelType, 10), pay(M.RandomMissionType, 3), pay(M.ShareType, 3) });
+    }
+
+    [Fact]
+    public void Mission_claims_close_together_both_pay_and_a_claim_at_the_cap_retires()
+    {
+        Launch();
+        var missions = UI<MissionUI>(Config.UIPrefab.MissionUI);
+        for (int i = 0; i < 10; i++) SDKManager.Instance.applovinSDK.ShowRewardAds();
+        missions.MissionSuccess(ShareType.Share);
+        int gold = Game.Gold;
+        Assert.True(Engine.Click("btMession"));
+        Engine.RunSeconds(2);
+        Assert.True(Engine.Click("btMession")); // before the first row's list rebuild
+        Engine.RunSeconds(3);
+        Assert.Equal(gold + 100 + 50, Game.Gold);
+        PlayerPrefs.SetInt(Config.Mission.CrossLevelDontDeadTypeIndex, 2);
+        missions.Refresh();
+        Assert.True(Engine.Click("btMession"));
+        Engine.RunSeconds(3);
+        Assert.Equal(gold + 350, Game.Gold);
+        Assert.False(missions.dic_mission.ContainsKey(M.CrossLevelDontDeadType));
     }
 
     [Fact]

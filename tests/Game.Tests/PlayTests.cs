@@ -211,9 +211,10 @@ public class PlayTests : GameTest
         int today = DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day;
         PlayerPrefs.SetInt(P.PlayDate, today);
         PlayerPrefs.SetInt(M.LookAtVideoTimesToday, 3);
+        PlayerPrefs.SetInt(M.CollectGoldCoinToaday, 3);
         PlayerPrefs.SetInt(M.CrossLevelCountDontDead, 3);
         Relaunch();
-        Assert.Equal(3, Pref(M.LookAtVideoTimesToday));
+        Assert.Equal((3, 3), (Pref(M.LookAtVideoTimesToday), Pref(M.CollectGoldCoinToaday))); // the saved gold is not today's
         Assert.Equal(0, Pref(M.CrossLevelCountDontDead));
         PlayerPrefs.SetInt(P.PlayDate, today - 1);
         Relaunch();
@@ -236,6 +237,15 @@ public class PlayTests : GameTest
         Assert.Equal(15, Pref(M.CollectGoldCoinToaday));
         Assert.False(Game.gameOver);
         Game.Hp = 0;
+        Assert.True(Game.gameOver);
+    }
+
+    [Fact]
+    public void Rule_ship_off_the_side_of_the_view_is_game_over()
+    {
+        Play();
+        Ship.transform.position = new Vector3(Scenes.HalfWidth + 3, Camera.main.transform.position.y);
+        Engine.Frame();
         Assert.True(Game.gameOver);
     }
 

@@ -14,7 +14,7 @@ public class ServiceTests : GameTest
     {
         Play();
         Assert.True(Engine.Click("btnShare"));
-        Engine.RunFrames(2);
+        Engine.RunFrames(3); // the capture is written a frame later, then shared
         Assert.True(File.Exists(Path.Combine(dataPath, "share.png")));
         Assert.True(UI<MissionUI>(Config.UIPrefab.MissionUI).gameObject.activeSelf);
         Assert.True(Row(MissionType.ShareType).btMession.interactable);
@@ -43,6 +43,9 @@ public class ServiceTests : GameTest
     public void Job17_tutorial_left_right_then_yes_turns_on_key_assistance()
     {
         Play(taught: false);
+        var ring = UI<LevelTeachUI>(Config.UIPrefab.LevelTeachUI).transform.Find("root/finger/pos").GetComponent<UnityEngine.UI.Image>();
+        Engine.RunSeconds(0.5f);
+        Assert.InRange(ring.color.a, 0.1f, 0.9f); // a later pulse fades again
         Engine.Tap(270, 960); Engine.RunFrames(1);
         Engine.Tap(810, 960); Engine.RunFrames(1);
         Assert.True(UI<AskUI>(Ask).gameObject.activeSelf);
@@ -88,6 +91,8 @@ public class ServiceTests : GameTest
             Engine.RunSeconds(1.1f);
             Assert.False(ask.gameObject.activeSelf);
         }
+        m.OpenUI(Ask); // after a move out, a plain show is back on screen
+        Assert.Equal(540f, ask.root.position.x);
         m.DestroyUI(Ask);
         Engine.RunFrames(1);
         Assert.True(ask == null && m.GetUI(Ask) == null);
@@ -234,6 +239,7 @@ public class ServiceTests : GameTest
         Assert.True(again != null && again.gameObject.activeSelf);
         Engine.RunSeconds(0.6f);
         Assert.True(again == null);
+        Assert.Null(m.GetUI(Ask));
     }
 
     [Fact]
