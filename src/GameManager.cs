@@ -74,7 +74,7 @@ public class GameManager : MonoBehaviour
     {
         // The field first, so the setter sees no gain to count as today's coins; it still shows them.
         gold = PlayerPrefs.GetInt(Config.PlayerPrefs.Gold);
-        Gold = PlayerPrefs.GetInt(Config.PlayerPrefs.Gold);
+        Gold = gold;
     }
 
     public void SaveData()

@@ -76,11 +76,12 @@ public class LevelTeachUI : BaseUI {
     IEnumerator Animation () {
         // Pulse loop that runs every second until this object is destroyed. Each fade ends back at
         // the start: zero scale and the ring's own colour.
-        Color color = instruct.GetComponent<Image> ().color;
+        Image ring = instruct.GetComponent<Image> ();
+        Color color = ring.color;
         while (true) {
             instruct.transform.position = finger.transform.position + offset;
             instruct.transform.DOScale (2, 1);
-            instruct.GetComponent<Image> ().DOFade (0, 1).onComplete = () => {instruct.transform.localScale = Vector3.zero; instruct.GetComponent<Image> ().color = color; } ;
+            ring.DOFade (0, 1).onComplete = () => {instruct.transform.localScale = Vector3.zero; ring.color = color; } ;
             yield return new WaitForSeconds (1f);
         }
     }

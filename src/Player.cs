@@ -180,7 +180,8 @@ public class Player : MonoBehaviour
             }
 
             // Off either side of the view, in screen pixels.
-            if (Camera.main.WorldToScreenPoint(transform.position).x > Screen.width || Camera.main.WorldToScreenPoint(transform.position).x < 0)
+            float screenX = Camera.main.WorldToScreenPoint(transform.position).x;
+            if (screenX > Screen.width || screenX < 0)
             {
                 GameManager.Instance.GameOver();
             }
