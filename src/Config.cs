@@ -155,8 +155,8 @@ public static class Config
         /// The keys ending in Today are zeroed by GameInitialization.NewDay when the date moves
         /// forward.
         /// </summary>
-        public static string CollectGoldCoinToaday = "CollectGoldCoinToaday";//记录今日收集的金币数量
-        public static string CrossHighestLevelToaday = "CrossHighestLevelToaday";//记录今日突破最高纪录数量
+        public static string CollectGoldCoinToday = "CollectGoldCoinToaday";//记录今日收集的金币数量
+        public static string CrossHighestLevelToday = "CrossHighestLevelToaday";//记录今日突破最高纪录数量
         public static string CrossHighestLevel = "CrossHighestLevel";//记录今日最远人类
         public static string CrossLevelCountDontDead = "CrossLevelsDontDead";//穿过关卡数量不死
         public static string LookAtVideoTimesToday = "LookAtVideoTimesToday";//记录今日领取次数

@@ -151,8 +151,8 @@ public class GameInitialization : MonoBehaviour
         if (System.DateTime.Now.Year * 10000 + System.DateTime.Now.Month * 100 + System.DateTime.Now.Day <= PlayerPrefs.GetInt(Config.PlayerPrefs.PlayDate)) return;
 
         PlayerPrefs.SetInt(Config.Mission.LookAtVideoTimesToday, 0);
-        PlayerPrefs.SetInt(Config.Mission.CollectGoldCoinToaday, 0);
-        PlayerPrefs.SetInt(Config.Mission.CrossHighestLevelToaday, 0);
+        PlayerPrefs.SetInt(Config.Mission.CollectGoldCoinToday, 0);
+        PlayerPrefs.SetInt(Config.Mission.CrossHighestLevelToday, 0);
 
         // The previous play date is kept before PlayDate is overwritten.
         PlayerPrefs.SetInt(Config.PlayerPrefs.LastPlayDate, PlayerPrefs.GetInt(Config.PlayerPrefs.PlayDate));

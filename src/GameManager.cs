@@ -111,7 +111,7 @@ public class GameManager : MonoBehaviour
 
         //数据保存
         levelManager.ResetRestLevel();
-        // Dying resets the no-death level streak used by CheckMisssion.
+        // Dying resets the no-death level streak used by CheckMission.
         PlayerPrefs.SetInt(Config.Mission.CrossLevelCountDontDead, 0);
 
         player.Dead();
@@ -124,7 +124,7 @@ public class GameManager : MonoBehaviour
     {
         player.Live();
         //游戏界面摄像机位置
-        gameScene.ResetCameraTargetPostion();
+        gameScene.ResetCameraTargetPosition();
         //摄像机抖动清零
         Com.LuisPedroFonseca.ProCamera2D.ProCamera2DShake.Instance.StopShaking();
         //黑边动画
@@ -353,7 +353,7 @@ public class GameManager : MonoBehaviour
             // while spending leaves the count unchanged.
             if (value > gold)
             {
-                PlayerPrefs.SetInt(Config.Mission.CollectGoldCoinToaday, PlayerPrefs.GetInt(Config.Mission.CollectGoldCoinToaday) + value - gold);
+                PlayerPrefs.SetInt(Config.Mission.CollectGoldCoinToday, PlayerPrefs.GetInt(Config.Mission.CollectGoldCoinToday) + value - gold);
             }
             gold = value;
             gameUI.gold.DOText(gold.ToString(), 0.2f);

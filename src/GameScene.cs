@@ -79,7 +79,7 @@ public class GameScene : MonoBehaviour
     /// <summary>
     /// 摄像机目标归位：飞船上方CameraDistance处
     /// </summary>
-    public void ResetCameraTargetPostion()
+    public void ResetCameraTargetPosition()
     {
         cameraTarget.position = new Vector3(0, GameManager.Instance.player.transform.position.y + Config.SettingName.CameraDistance, 0);
     }

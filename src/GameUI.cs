@@ -80,10 +80,10 @@ public class GameUI : BaseUI
         // HP is refilled after PlayAgain and before the level reset.
         GameManager.Instance.Hp = GameManager.Instance.maxHp;
         GameManager.Instance.levelManager.ResetLevel();
-        ShotTimeDead();
+        ShowInterstitialWhenDue();
     }
 
-    void ShotTimeDead()
+    void ShowInterstitialWhenDue()
     {
         // An interstitial is shown only when lastAdvertisingPlaySpan seconds have passed since the
         // last ad.

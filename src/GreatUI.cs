@@ -21,7 +21,7 @@ public class GreatUI : BaseUI {
 
     bool clicked = false;
     bool reward = false;
-    System.DateTime pasueTime = System.DateTime.MinValue;
+    System.DateTime pauseTime = System.DateTime.MinValue;
 
     private void Start () {
         
@@ -65,7 +65,7 @@ public class GreatUI : BaseUI {
             return;
         }
         clicked = true;
-        StartCoroutine (aniamtion(_index));
+        StartCoroutine (StarAnimation(_index));
 
     }
 
@@ -75,10 +75,10 @@ public class GreatUI : BaseUI {
     /// </summary>
     void OnApplicationPause (bool pause) {
         if (pause) {
-            pasueTime = System.DateTime.Now;
+            pauseTime = System.DateTime.Now;
         }
         else {
-            if ((System.DateTime.Now - pasueTime).TotalSeconds > 10 && reward) {
+            if ((System.DateTime.Now - pauseTime).TotalSeconds > 10 && reward) {
                 // Pays 100 coins only while the fifth star is still showing; the five CollectGold
                 // calls are just the visual burst.
                 if (img_star[4].gameObject.activeSelf) {
@@ -108,7 +108,7 @@ public class GreatUI : BaseUI {
         base.Hide (UIHideAnimation.None, true);
     }
 
-    IEnumerator aniamtion (int _index) {
+    IEnumerator StarAnimation (int _index) {
         // Lights _index stars, 0.2 s apart; _index must not exceed img_star's length.
         for (int i = 0; i < _index; i++) {
             img_star[i].DOFade (1, 0.5f);

@@ -269,7 +269,7 @@ public class HangarUI : BaseUI {
             GameManager.Instance.SaveData ();
         }
         else {
-            UIManager.Instance.GetUI<HintUI> (Config.UIPrefab.HintUI).CreatHint (I2.Loc.LocalizationManager.GetTermTranslation ("金币不足"));
+            UIManager.Instance.GetUI<HintUI> (Config.UIPrefab.HintUI).CreateHint (I2.Loc.LocalizationManager.GetTermTranslation ("金币不足"));
         }
     }
 

@@ -21,7 +21,7 @@ public class HintUI : BaseUI {
     /// Adds a hint line under gird that waits one second, fades out over one second, and then
     /// destroys itself.
     /// </summary>
-    public void CreatHint (string _hint) {
+    public void CreateHint (string _hint) {
         GameObject _go = Instantiate (Resources.Load<GameObject> ("Prefab/hint"), gird);
         _go.transform.SetParent (gird);
         _go.GetComponent<Text> ().text = _hint;

@@ -60,7 +60,7 @@ public class LevelManager : MonoBehaviour
     public void NewLevel()
     {
         // Runs before the index increment, so missions see the level that was just cleared.
-        CheckMisssion();
+        CheckMission();
 
         GameManager.Instance.SaveData();
         currLevelIndex++;
@@ -83,12 +83,12 @@ public class LevelManager : MonoBehaviour
     /// <summary>
     /// 检查是否完成任务
     /// </summary>
-    public void CheckMisssion()
+    public void CheckMission()
     {
         //当前最高关卡
         PlayerPrefs.SetInt(Config.Mission.CrossHighestLevel, Mathf.Max(PlayerPrefs.GetInt(Config.Mission.CrossHighestLevel), currLevelIndex));
         //今日最高关卡
-        PlayerPrefs.SetInt(Config.Mission.CrossHighestLevelToaday, Mathf.Max(PlayerPrefs.GetInt(Config.Mission.CrossHighestLevelToaday), currLevelIndex));
+        PlayerPrefs.SetInt(Config.Mission.CrossHighestLevelToday, Mathf.Max(PlayerPrefs.GetInt(Config.Mission.CrossHighestLevelToday), currLevelIndex));
         //连续过关没死亡
         PlayerPrefs.SetInt(Config.Mission.CrossLevelCountDontDead, PlayerPrefs.GetInt(Config.Mission.CrossLevelCountDontDead) + 1);
         // Streak goals: type 0 needs 5 levels without dying, and type 1 needs 10.

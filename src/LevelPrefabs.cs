@@ -53,7 +53,7 @@ public static class LevelPrefabs
 
     // ---- UI items ----
 
-    /// <summary>HintUI.CreatHint: a Text that fades away.</summary>
+    /// <summary>HintUI.CreateHint: a Text that fades away.</summary>
     static GameObject BuildHint()
     {
         var go = UIPrefabs.Ui(null, "hint", 0, 0, 800, 80);

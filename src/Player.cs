@@ -94,7 +94,7 @@ public class Player : MonoBehaviour
 
     void Update()
     {
-        InputDownDouble();
+        InputOnTouch();
         ShipRigidbody();
         CheckShipPosition();
         InputOnComputer();
@@ -203,7 +203,7 @@ public class Player : MonoBehaviour
         shield.transform.localScale = new Vector3(size, size, size);
     }
 
-    void InputDownDouble()
+    void InputOnTouch()
     {
         //过滤ui
         if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject())

@@ -211,10 +211,10 @@ public class PlayTests : GameTest
         int today = DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day;
         PlayerPrefs.SetInt(P.PlayDate, today);
         PlayerPrefs.SetInt(M.LookAtVideoTimesToday, 3);
-        PlayerPrefs.SetInt(M.CollectGoldCoinToaday, 3);
+        PlayerPrefs.SetInt(M.CollectGoldCoinToday, 3);
         PlayerPrefs.SetInt(M.CrossLevelCountDontDead, 3);
         Relaunch();
-        Assert.Equal((3, 3), (Pref(M.LookAtVideoTimesToday), Pref(M.CollectGoldCoinToaday))); // the saved gold is not today's
+        Assert.Equal((3, 3), (Pref(M.LookAtVideoTimesToday), Pref(M.CollectGoldCoinToday))); // the saved gold is not today's
         Assert.Equal(0, Pref(M.CrossLevelCountDontDead));
         PlayerPrefs.SetInt(P.PlayDate, today - 1);
         Relaunch();
@@ -230,11 +230,11 @@ public class PlayTests : GameTest
         Assert.Equal(1, Game.Hp);
         Game.Energy = 9;
         Assert.Equal(Game.maxEnergy, Game.Energy);
-        PlayerPrefs.SetInt(M.CollectGoldCoinToaday, 0);
+        PlayerPrefs.SetInt(M.CollectGoldCoinToday, 0);
         int gold = Game.Gold;
         Game.Gold = gold + 15;
         Game.Gold = gold + 5;
-        Assert.Equal(15, Pref(M.CollectGoldCoinToaday));
+        Assert.Equal(15, Pref(M.CollectGoldCoinToday));
         Assert.False(Game.gameOver);
         Game.Hp = 0;
         Assert.True(Game.gameOver);
@@ -253,7 +253,7 @@ public class PlayTests : GameTest
     public void Rule_mission_thresholds_streak_5_and_10_level_goals_at_multiples_of_5()
     {
         Play();
-        void Check(int level) { Levels.currLevelIndex = level; Levels.CheckMisssion(); }
+        void Check(int level) { Levels.currLevelIndex = level; Levels.CheckMission(); }
         int Streak() => Pref(M.CrossLevelDontDeadTypeIndex);
         int Goal() => Pref(M.PlayerLevelTypeIndex);
         PlayerPrefs.SetInt(M.CrossLevelCountDontDead, 3);

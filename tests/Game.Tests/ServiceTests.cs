@@ -116,7 +116,7 @@ public class ServiceTests : GameTest
         Engine.RunFrames(1);
         Assert.Equal(Config.Tag.Player, Game.player.tag);
         Game.GUI.ShowMsg("hello");
-        UI<HintUI>(Config.UIPrefab.HintUI).CreatHint("hint!");
+        UI<HintUI>(Config.UIPrefab.HintUI).CreateHint("hint!");
         var gird = UI<HintUI>(Config.UIPrefab.HintUI).transform.Find("root/gird");
         var patrol = Game.levelManager.currLevel.transform.Find("patrol");
         var trail = Game.levelManager.currLevel.transform.Cast<Transform>().Where(t => t.name == "patrol(Clone)").ToArray();
