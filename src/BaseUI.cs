@@ -109,7 +109,7 @@ public class BaseUI : MonoBehaviour
                     gameObject.SetActive(false);
                     root.position = new Vector3(Screen.width / 2, Screen.height / 2);
                 }
-            }; ;
+            };
         }
         else if (_animation == UIHideAnimation.Scale)
         {

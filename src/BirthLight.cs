@@ -44,7 +44,7 @@ public class BirthLight : MonoBehaviour {
         {
             // The alpha is taken from show at the moment the first fade ends, so a Show call made
             // mid-cycle applies on the next half.
-            color = new Color(color.r, color.g, color.b, show == true ? 1 : 0);
+            color = new Color(color.r, color.g, color.b, show ? 1 : 0);
             birthSprite.DOColor(color, birthInterval / 2).onComplete = delegate ()
             {
                 // Deactivating when show is false ends the visible loop once the fade-out
@@ -66,6 +66,6 @@ public class BirthLight : MonoBehaviour {
             gameObject.SetActive(true);
         }
         show = _show;
-        GetComponent<SpriteRenderer>().DOColor(_show == true ? new Color(1, 1, 1, 1f) : new Color(1, 1, 1, 0), 1);
+        GetComponent<SpriteRenderer>().DOColor(_show ? new Color(1, 1, 1, 1f) : new Color(1, 1, 1, 0), 1);
     }
 }

@@ -129,8 +129,8 @@ public class GameInitialization : MonoBehaviour
         PlayerPrefs.SetInt(Config.Mission.CrossLevelCountDontDead, 0 );
 
         // Any stored value other than 1 means off.
-        Config.Setting.Music = PlayerPrefs.GetInt(Config.SettingName.Music) == 1 ? true : false;
-        Config.Setting.Voice = PlayerPrefs.GetInt(Config.SettingName.Voice) == 1 ? true : false;
+        Config.Setting.Music = PlayerPrefs.GetInt(Config.SettingName.Music) == 1;
+        Config.Setting.Voice = PlayerPrefs.GetInt(Config.SettingName.Voice) == 1;
         GameManager.Instance.musicManager.musicSource.mute = !Config.Setting.Music;
         GameManager.Instance.musicManager.voiceSource.mute = !Config.Setting.Voice;
 

@@ -106,7 +106,6 @@ public class GameManager : MonoBehaviour
 
         gameOver = true;
         UIManager.Instance.OpenUI(Config.UIPrefab.DeadEffectUI);//打开死亡效果ui
-        DeadEffectUI deadEffectUI = UIManager.Instance.GetUI(Config.UIPrefab.DeadEffectUI) as DeadEffectUI;
         UIManager.Instance.GetUI(Config.UIPrefab.GameUI).GetComponent<GameUI>().ShowHideUI(true);//游戏ui隐藏
 
         //数据保存
@@ -140,7 +139,7 @@ public class GameManager : MonoBehaviour
         // Counts attempts at the current level. NewLevel resets it to 1.
         playTimesThisLevel++;
         //UI更新
-        Instance.levelManager.RefreshRestlevelText();
+        levelManager.RefreshRestlevelText();
     }
 
     /// <summary>
@@ -184,15 +183,13 @@ public class GameManager : MonoBehaviour
         UIManager.Instance.GetUI(Config.UIPrefab.MusicUI).GetComponent<MusicUI>().Init();
         gameUI = UIManager.Instance.GetUI(Config.UIPrefab.GameUI) as GameUI;
 
-        gameUI = UIManager.Instance.GetUI(Config.UIPrefab.GameUI) as GameUI;
-
         ShipModel shipModel = Tools.GetShipInfo(PlayerPrefs.GetInt(Config.PlayerPrefs.SelectShipIndex));
         // maxHp must be set before Hp, because the Hp setter caps the value at maxHp.
         maxHp = shipModel.MaxHp;
         Hp = shipModel.MaxHp;
 
         if (PlayerPrefs.GetInt(Config.Setting.OpenKeyAssistant) != 0)
-            foreach (var item in Instance.gameScene.keyAssistant) item.SetActive(true);
+            foreach (var item in gameScene.keyAssistant) item.SetActive(true);
 
     }
 
@@ -212,11 +209,11 @@ public class GameManager : MonoBehaviour
             player.rigidbody.velocity = shipVelocity;
 
             if (PlayerPrefs.GetInt(Config.Setting.OpenKeyAssistant) != 0)
-                foreach (var item in Instance.gameScene.keyAssistant) item.SetActive(true);
+                foreach (var item in gameScene.keyAssistant) item.SetActive(true);
         }
         else
         {
-            foreach (var item in Instance.gameScene.keyAssistant) item.SetActive(false);
+            foreach (var item in gameScene.keyAssistant) item.SetActive(false);
             // Pausing twice in a row overwrites the saved velocity with zero, because the first
             // pause already zeroed it.
             shipVelocity = player.rigidbody.velocity;

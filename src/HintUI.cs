@@ -23,7 +23,6 @@ public class HintUI : BaseUI {
     /// </summary>
     public void CreateHint (string _hint) {
         GameObject _go = Instantiate (Resources.Load<GameObject> ("Prefab/hint"), gird);
-        _go.transform.SetParent (gird);
         _go.GetComponent<Text> ().text = _hint;
         _go.GetComponent<Text> ().DOFade (0, 1).SetDelay (1f).onComplete = () => {Destroy (_go);};
     }

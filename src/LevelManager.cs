@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -76,7 +75,7 @@ public class LevelManager : MonoBehaviour
         CreateBoss();
         ResetRestLevel();
         GameManager.Instance.playTimesThisLevel = 1;
-        GameManager.Instance.levelManager.RefreshRestlevelText();
+        RefreshRestlevelText();
         ShowGreatUI();
     }
 
@@ -150,13 +149,11 @@ public class LevelManager : MonoBehaviour
     {
         if (bossLevel != null)
         {
-            List<Vector3> posList = new List<Vector3>();
             foreach (Transform item in bossLevel.transform)
             {
                 // Start and end markers are skipped. Every other child leaves a break effect at
                 // its position before the old boss is destroyed.
                 if (item.GetComponent<StartLine>() != null || item.GetComponent<EndLine>() != null) continue;
-                posList.Add(item.position);
                 GameManager.Instance.gameScene.ObstacleBreak(item.position);
             }
             Destroy(bossLevel.gameObject);
@@ -200,7 +197,7 @@ public class LevelManager : MonoBehaviour
         currLevel.Init();
         bossLevel.Init();
         // Positions are applied after Init, so the rebuilt levels stay where the old ones stood.
-        currLevel.gameObject.transform.position = pos;
+        currLevel.transform.position = pos;
         bossLevel.transform.position = bossPos;
     }
     /// <summary>

@@ -140,8 +140,6 @@ public class MusicManager : MonoBehaviour
     /// <param name="_colors"></param>
     public void ChangeColor(Color[] _colors)
     {
-        //左侧
-        Color color = new Color(_colors[0].r, _colors[0].g, _colors[0].b, 0.6f);
         // Only the first colour of the event is applied.
         musicUI.SetColor(_colors[0]);
     }

@@ -150,7 +150,7 @@ public class Player : MonoBehaviour
         {
             // Invincibility overrides the clamp with straight-up motion at sprintSpeed (10 by
             // default).
-            rigidbody.velocity = new Vector2(0, (sprintSpeed));
+            rigidbody.velocity = new Vector2(0, sprintSpeed);
         }
 
 
@@ -366,7 +366,7 @@ public class Player : MonoBehaviour
         SetHeadLights(false);
         // The particle is moved before Play so it bursts where the ship was.
         deadParticle.transform.position = transform.position;
-        deadParticle.GetComponent<ParticleSystem>().startColor = GameManager.Instance.gameScene.GetCurrColor();
+        deadParticle.startColor = GameManager.Instance.gameScene.GetCurrColor();
         deadParticle.Play(true);
         gameObject.SetActive(false);
         UIManager.Instance.GetUI<BackGroundUI>(Config.UIPrefab.BackGroundUI).ChangeBackGround();

@@ -47,11 +47,7 @@ public static class Tools
         byte r = byte.Parse(hex.Substring(0, 2), NumberStyles.HexNumber);
         byte g = byte.Parse(hex.Substring(2, 2), NumberStyles.HexNumber);
         byte b = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
-        float red = r / 255f;
-        float green = g / 255f;
-        float blue = b / 255f;
-        Color color = new Color(red, green, blue, 1);
-        return color;
+        return new Color(r / 255f, g / 255f, b / 255f, 1);
     }
 
     public static Color[] HexToColor(string[] hex)
@@ -122,14 +118,13 @@ public static class Tools
     
     public static UserUploadData GetUserUploadData()
     {
-        UserUploadData data = new UserUploadData
+        return new UserUploadData
         {
             UserID = PlayerPrefs.GetString(Config.PlayerPrefs.PlayerName),
             LevelIndex = PlayerPrefs.GetInt(Config.PlayerPrefs.PlayerLevel),
             DeadTimes = GameManager.Instance.player.deadTimes,
             GameTime = PlayerPrefs.GetFloat(Config.PlayerPrefs.GameTime)
         };
-        return data;
     }
 
     /// <summary>

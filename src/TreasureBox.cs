@@ -153,7 +153,7 @@ public class TreasureBox : MonoBehaviour
         if (treasureBoxType == TreasureBoxType.goldCoin)
         {
             logo.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Images/Unit/free");
-            light.GetComponent<SpriteRenderer>().color = new Color(0, 1, 0);
+            light.color = new Color(0, 1, 0);
             light.sortingOrder = 1;
             lightMask.GetComponent<SpriteMask>().frontSortingOrder = 1;
             lightMask.GetComponent<SpriteMask>().backSortingOrder = 0;
@@ -161,7 +161,7 @@ public class TreasureBox : MonoBehaviour
         else if (treasureBoxType == TreasureBoxType.hp)
         {
             logo.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Images/Unit/体验视频");
-            light.GetComponent<SpriteRenderer>().color = new Color(0, 0, 1);
+            light.color = new Color(0, 0, 1);
             // Ad chests start untouchable; SetLidMoveState(true) turns the collider back on once
             // the cooldown allows it.
             GetComponent<Collider2D>().enabled = false;
@@ -174,7 +174,7 @@ public class TreasureBox : MonoBehaviour
         else if (treasureBoxType == TreasureBoxType.shield)
         {
             logo.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Images/Unit/体验视频");
-            light.GetComponent<SpriteRenderer>().color = new Color(1, 0.5f, 0);
+            light.color = new Color(1, 0.5f, 0);
             GetComponent<Collider2D>().enabled = false;
             light.sortingOrder = 3;
             lightMask.GetComponent<SpriteMask>().frontSortingOrder = 3;
