@@ -27,7 +27,7 @@ public class FeatureTests : GameTest
     static void Browse(HangarUI hangar, int i) { hangar.transform.Find("root/Scrollbar").GetComponent<Scrollbar>().value = i / 19f + 0.01f; Engine.RunSeconds(0.5f); }
 
     [Fact]
-    public void Job8_invincibility_toggle_breaks_obstacles_and_drains_energy()
+    public void Invincibility_toggle_breaks_obstacles_and_drains_energy()
     {
         Play();
         var ship = Game.player;
@@ -52,7 +52,7 @@ public class FeatureTests : GameTest
     }
 
     [Fact]
-    public void Job9_chests_pool_coins_and_give_hp_or_shield_after_an_ad()
+    public void Chests_pool_coins_and_give_hp_or_shield_after_an_ad()
     {
         Launch();
         PlayerPrefs.SetInt(Config.SettingName.teached, 1);
@@ -92,7 +92,7 @@ public class FeatureTests : GameTest
     }
 
     [Fact]
-    public void Job10_hangar_sells_rewards_and_selects_ships()
+    public void Hangar_sells_rewards_and_selects_ships()
     {
         PlayerPrefs.SetInt(Key.Gold, 600);
         Launch();
@@ -123,7 +123,7 @@ public class FeatureTests : GameTest
     }
 
     [Fact]
-    public void Job11_five_levels_without_dying_meet_goals_and_pay_the_shown_coins()
+    public void Five_levels_without_dying_meet_goals_and_pay_the_shown_coins()
     {
         Play();
         for (int i = 0; i < 5; i++)
@@ -147,7 +147,7 @@ public class FeatureTests : GameTest
     }
 
     [Fact]
-    public void Job12_five_stars_and_great_pay_100_after_ten_seconds_away()
+    public void Five_stars_and_great_pay_100_after_ten_seconds_away()
     {
         Play();
         UIManager.Instance.OpenUI(Config.UIPrefab.GreatUI); // as at level 15
@@ -163,7 +163,7 @@ public class FeatureTests : GameTest
     }
 
     [Fact]
-    public void Job13_tracks_chain_and_events_colour_levels_and_bars()
+    public void Tracks_chain_and_events_colour_levels_and_bars()
     {
         Play();
         var source = Game.musicManager.musicSource;
@@ -183,7 +183,7 @@ public class FeatureTests : GameTest
     }
 
     [Fact]
-    public void Job14_pause_keeps_velocity_and_settings_mute_music_and_voice()
+    public void Pause_keeps_velocity_and_settings_mute_music_and_voice()
     {
         Play();
         TapInvincible();

@@ -35,7 +35,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job1_launch_fades_into_game_with_first_run_defaults()
+    public void Launch_fades_into_game_with_first_run_defaults()
     {
         Application.systemLanguage = SystemLanguage.French;
         Launch(1.5f);
@@ -54,7 +54,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job2_first_play_builds_the_teaching_level_and_sprints_invincible()
+    public void First_play_builds_the_teaching_level_and_sprints_invincible()
     {
         Launch();
         Assert.True(Engine.Click("btnStart"));
@@ -74,7 +74,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job3_steer_with_keys_and_taps_speeds_clamped()
+    public void Steer_with_keys_and_taps_speeds_clamped()
     {
         Play();
         Engine.RunSeconds(4);
@@ -92,7 +92,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job4_hurt_takes_shield_then_hp_until_game_over()
+    public void Hurt_takes_shield_then_hp_until_game_over()
     {
         PlayShip(8); // 2 HP
         PlayerPrefs.SetInt(M.CrossLevelCountDontDead, 3);
@@ -117,7 +117,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job5_play_again_after_falling_out()
+    public void Play_again_after_falling_out()
     {
         PlayShip(8);
         Put(Boss.Find("obstacle_0"), 0.1f);
@@ -146,7 +146,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job6_clear_a_level_and_fly_on_from_the_bottom_rest_level()
+    public void Clear_a_level_and_fly_on_from_the_bottom_rest_level()
     {
         Play();
         Assert.Equal(1, Levels.currLevelIndex);
@@ -171,7 +171,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void Job7_props_gold_hp_energy_shield_headlight_and_attraction()
+    public void Props_gold_hp_energy_shield_headlight_and_attraction()
     {
         PlayShip(8);
         Transform coin = Boss.Find("prop_Gold"), hp = Boss.Find("prop_HP");

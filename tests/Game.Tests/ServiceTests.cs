@@ -10,7 +10,7 @@ public class ServiceTests : GameTest
     static Mission Row(MissionType t) => UI<MissionUI>(Config.UIPrefab.MissionUI).dic_mission[t].GetComponent<Mission>();
 
     [Fact]
-    public void Job15_share_captures_screen_and_completes_share_mission()
+    public void Share_captures_screen_and_completes_share_mission()
     {
         Play();
         Assert.True(Engine.Click("btnShare"));
@@ -21,7 +21,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Job16_ads_count_grow_spans_reload_and_analytics_follow_pause()
+    public void Ads_count_grow_spans_reload_and_analytics_follow_pause()
     {
         Launch();
         Sdk.applovinSDK.ShowRewardAds();
@@ -40,7 +40,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Job17_tutorial_left_right_then_yes_turns_on_key_assistance()
+    public void Tutorial_left_right_then_yes_turns_on_key_assistance()
     {
         Play(taught: false);
         var ring = UI<LevelTeachUI>(Config.UIPrefab.LevelTeachUI).transform.Find("root/finger/pos").GetComponent<UnityEngine.UI.Image>();
@@ -58,7 +58,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Job18_gold_coin_stage_flies_4s_collects_gold_and_returns()
+    public void Gold_coin_stage_flies_4s_collects_gold_and_returns()
     {
         Play();
         Vector3 pos = Game.player.transform.position;
@@ -76,7 +76,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Job19_ui_manager_opens_gets_closes_each_animation_destroys_adds_removes()
+    public void Ui_manager_opens_gets_closes_each_animation_destroys_adds_removes()
     {
         Launch();
         var m = UIManager.Instance;
@@ -105,7 +105,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Job20_small_parts()
+    public void Small_parts_hints_lights_trails_walls_buttons_and_tools()
     {
         Play();
         Engine.Tap(90, 1820);
@@ -184,7 +184,7 @@ public class ServiceTests : GameTest
     }
 
     [Fact]
-    public void Job20_side_wall_pushes_the_ship_back()
+    public void Side_wall_pushes_the_ship_back()
     {
         Play();
         Engine.RunSeconds(4);

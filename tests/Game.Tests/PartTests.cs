@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class SlipTests : GameTest
+public class PartTests : GameTest
 {
     // Dies and plays again, which opens the bottom rest level's chests.
     protected TreasureBox OpenChests(TreasureBox.TreasureBoxType type)
@@ -18,7 +18,7 @@ public class SlipTests : GameTest
     }
 
     [Fact]
-    public void Slip_water_wave_grows_with_time()
+    public void Water_wave_grows_with_time()
     {
         Play();
         Material m = UnityEngine.Object.FindObjectsOfType<WaterWave>()[0].GetComponent<SpriteRenderer>().material;
@@ -28,7 +28,7 @@ public class SlipTests : GameTest
     }
 
     [Fact]
-    public void Slip_hp_chest_ad_gives_only_its_own_reward()
+    public void Hp_chest_ad_gives_only_its_own_reward()
     {
         TreasureBox hp = OpenChests(TreasureBox.TreasureBoxType.hp);
         Game.maxHp = 3;
@@ -42,7 +42,7 @@ public class SlipTests : GameTest
     }
 
     [Fact]
-    public void Slip_hangar_far_right_shows_last_ship()
+    public void Hangar_far_right_shows_last_ship()
     {
         Launch();
         Assert.True(Engine.Click("btnHangar"));
