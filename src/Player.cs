@@ -273,7 +273,7 @@ public class Player : MonoBehaviour
         // blink.
         if (collision.collider.tag == Config.Tag.obstacle && !GameManager.Instance.gameOver)
         {
-            Hurt(collision.collider.gameObject);
+            Hurt();
         }
     }
 
@@ -281,7 +281,7 @@ public class Player : MonoBehaviour
     {
         if (collision.tag == Config.Tag.obstacle && !GameManager.Instance.gameOver)
         {
-            Hurt(collision.gameObject);
+            Hurt();
         }
     }
 
@@ -297,12 +297,11 @@ public class Player : MonoBehaviour
         };
     }
 
-    public void Hurt(GameObject _obstacle)
+    public void Hurt()
     {
         if (invincible || DebugModel || blink)
             return;
-        // An obstacle that breaks on touch does not hurt.
-        if (_obstacle.GetComponent<Obstacle>() != null && _obstacle.GetComponent<Obstacle>().touchBreak)
+        if (GetComponent<Obstacle>() != null && GetComponent<Obstacle>().touchBreak)
             return;
         // A shield absorbs exactly one hit and costs no HP.
         if (haveShield)

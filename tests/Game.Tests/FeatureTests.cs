@@ -29,7 +29,11 @@ public class FeatureTests : GameTest
     [Fact]
     public void Invincibility_toggle_breaks_obstacles_and_drains_energy()
     {
-        Play();
+        Launch();
+        PlayerPrefs.SetInt(Config.SettingName.teached, 1);
+        PlayerPrefs.SetInt(Key.SelectShipIndex, 8); // 2 HP: a hit leaves it in play
+        Assert.True(Engine.Click("btnStart"));
+        Engine.RunSeconds(2);
         var ship = Game.player;
         TapInvincible();
         Assert.False(ship.invincible || ship.GetComponent<PolygonCollider2D>().isTrigger);
@@ -43,8 +47,8 @@ public class FeatureTests : GameTest
         Assert.Equal(energy - 0.5f, Game.Energy, 2);
         TapInvincible();
         ship.rigidbody.velocity = Vector2.zero;
-        Touch(Levels.currLevel.transform.Find("obstacle_2"), 0.1f); // it breaks on touch: no harm
-        Assert.Equal((false, false, Game.maxHp), (ship.invincible, Game.gameOver, Game.Hp));
+        Touch(Levels.currLevel.transform.Find("obstacle_2"), 0.1f); // no longer invincible: it hurts
+        Assert.Equal((false, false, Game.maxHp - 1), (ship.invincible, Game.gameOver, Game.Hp));
         TapInvincible();
         Engine.RunSeconds(4);
         Assert.False(ship.invincible || Game.gameUI.togInvincible.isOn);
