@@ -29,11 +29,7 @@ public class FeatureTests : GameTest
     [Fact]
     public void Invincibility_toggle_breaks_obstacles_and_drains_energy()
     {
-        Launch();
-        PlayerPrefs.SetInt(Config.SettingName.teached, 1);
-        PlayerPrefs.SetInt(Key.SelectShipIndex, 8); // 2 HP: a hit leaves it in play
-        Assert.True(Engine.Click("btnStart"));
-        Engine.RunSeconds(2);
+        Play(ship: 8); // 2 HP: a hit leaves it in play
         var ship = Game.player;
         TapInvincible();
         Assert.False(ship.invincible || ship.GetComponent<PolygonCollider2D>().isTrigger);
@@ -58,11 +54,7 @@ public class FeatureTests : GameTest
     [Fact]
     public void Chests_pool_coins_and_give_hp_or_shield_after_an_ad()
     {
-        Launch();
-        PlayerPrefs.SetInt(Config.SettingName.teached, 1);
-        PlayerPrefs.SetInt(Key.SelectShipIndex, 8); // 2 HP
-        Assert.True(Engine.Click("btnStart"));
-        Engine.RunSeconds(2);
+        Play(ship: 8); // 2 HP
         var rest = Levels.levelRestD;
         Assert.Equal((20, 20), (Levels.goldCoinHp, Levels.goldCoinShield));
         Assert.Equal("20", Label(Chest(rest, Box.hp), "iconText"));

@@ -37,11 +37,13 @@ public abstract class GameTest : IDisposable
         Engine.RunSeconds(seconds);
     }
 
-    /// <summary>Launches, then starts playing from the start screen (teaching level unless taught).</summary>
-    protected void Play(bool taught = true)
+    /// <summary>Launches, then starts playing from the start screen (teaching level unless taught),
+    /// with the given ship selected if one is given.</summary>
+    protected void Play(bool taught = true, int ship = -1)
     {
         Launch();
         if (taught) PlayerPrefs.SetInt(Config.SettingName.teached, 1);
+        if (ship >= 0) PlayerPrefs.SetInt(Config.PlayerPrefs.SelectShipIndex, ship);
         Assert.True(Engine.Click("btnStart"));
         Engine.RunSeconds(2);
     }

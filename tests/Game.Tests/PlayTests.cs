@@ -20,11 +20,8 @@ public class PlayTests : GameTest
     // Plays with this ship selected, past the start sprint (the ship then falls from about y 56).
     void PlayShip(int ship)
     {
-        Launch();
-        PlayerPrefs.SetInt(Config.SettingName.teached, 1);
-        PlayerPrefs.SetInt(P.SelectShipIndex, ship);
-        Assert.True(Engine.Click("btnStart"));
-        Engine.RunSeconds(6);
+        Play(ship: ship);
+        Engine.RunSeconds(4);
     }
 
     // Just above an obstacle's centre the ship is pushed out on top of it and stays in contact.
